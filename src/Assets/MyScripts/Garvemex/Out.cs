@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Out : MonoBehaviour {
+
+
+	void Start () {
+		gameObject.GetComponent<Renderer>().enabled = false;
+	}
+}

@@ -1,0 +1,131 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class LevelListMaker : MonoBehaviour {
+    public GameObject copyLevel;
+    public GameObject pagebg;
+    public Vector2 positionOffset;
+    public int tileX = 5;
+    public int tileY = 2;
+    public bool useYDir = false;
+    public float tileXDistance = 10;
+    public float tileYDistance = 10;
+    public float pageDistance = 1280;
+    public bool autoMaker;
+    public int makeNumber = 30;
+    public bool freashPosition;
+
+    void Awake()
+    {
+        if(autoMaker)
+        MakeList(makeNumber);
+    }
+    List <GameObject> list= new List<GameObject>();
+
+    public int GetPageCountPer()
+    {
+        return tileX * tileY;
+    }
+
+    public int GetLevelPage(int nowlevel)
+    {
+        return Mathf.CeilToInt((nowlevel-1) / GetPageCountPer());
+    }
+
+	public List<GameObject> MakeList(int number){
+        Main.GetSingle().totalLevel = number;
+
+        list.Clear();
+        int level=0;
+        int pageLevel = 0;
+
+
+        for (int kk = 0; kk < 1000000; kk++)
+        {
+
+            GameObject levelItem = GameObject.Instantiate(copyLevel) as GameObject;
+            levelItem.name = copyLevel.name + "_" + level;
+            levelItem.transform.SetParent(copyLevel.transform.parent);
+            levelItem.transform.localScale = copyLevel.transform.localScale;
+            
+            list.Add(levelItem);
+
+            level ++;
+            if (number <= level)
+            {
+                FreashPosition();
+
+                Destroy(copyLevel);
+                Destroy(pagebg);
+                return list;
+            }
+
+            if(pagebg)
+            {
+                if((kk+1)/ (tileX* tileY)==pageLevel)
+                {
+                    GameObject pageBgCopy = GameObject.Instantiate(pagebg) as GameObject;
+                    pageBgCopy.transform.parent = pagebg.transform.parent;
+                    pageBgCopy.transform.localScale = pagebg.transform.localScale;
+                    pageBgCopy.name = pagebg.name + "_" + pageLevel ;
+
+                    if (useYDir)
+                    {
+                        pageBgCopy.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, pageLevel * pageDistance);
+                    }
+                    else
+                    {
+                        pageBgCopy.GetComponent<RectTransform>().anchoredPosition = new Vector2(pageLevel * pageDistance, 0);
+                    }
+                    pageBgCopy.GetComponent<RectTransform>().SetSiblingIndex(0);
+
+                    pageLevel++;
+                }
+            }
+        }
+
+        // 说明循环出了问题
+        return list;
+	}
+
+    void FreashPosition()
+    {
+
+        int levelIndex = 0;
+        for (int kk = 0; kk < 1000000; kk++)
+        {
+            for (int j = 0; j < tileY; j++)
+            {
+                for (int i = 0; i < tileX; i++)
+                {
+
+                    if (useYDir)
+                    {
+                        list[levelIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(tileXDistance * i, pageDistance * kk + tileYDistance * j) + positionOffset;
+                    }
+                    else
+                    {
+                        list[levelIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(pageDistance * kk + tileXDistance * i, tileYDistance * j) + positionOffset;
+                    }
+                    
+                    levelIndex++;
+                    if (levelIndex >= list.Count)
+                    {
+                        return;
+                    }
+                }
+
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (list.Count == 0) return;
+        if (freashPosition)
+        {
+            FreashPosition();
+        }
+    }
+}

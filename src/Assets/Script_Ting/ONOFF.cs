@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ONOFF : MonoBehaviour {
+    public Image on;
+    public Image off;
+
+    Toggle toggle;
+
+    void Start () {
+        toggle = GetComponent<Toggle>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if(toggle.isOn)
+        {
+            on.enabled = true;
+            off.enabled = false;
+        }
+        else
+        {
+            on.enabled = false;
+            off.enabled = true;
+        }
+	}
+}

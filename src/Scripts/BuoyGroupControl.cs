@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class BuoyGroupControl : MonoBehaviour {
+    public Transform startCubeTransform
+    {
+        get
+        {
+            return transform;
+        }
+    }
+
+
+    public Transform endCubeTransform;
+    public MeshRenderer[] cubeRendes;
+	// Use this for initialization
+	void Start () {
+        
+        DisableCubeRender();
+	}
+
+    [ContextMenu("EnableCubeRender")]
+    public void EnableCubeRender() 
+    {
+        ToggleCubeRender(true);
+    }
+    [ContextMenu("DisableCubeRender")]
+    public void DisableCubeRender()
+    {
+        ToggleCubeRender(false);
+    }
+
+    public void ToggleCubeRender(bool flag) 
+    {
+        for (int i = 0; i < cubeRendes.Length; i++)
+        {
+            cubeRendes[i].enabled = flag;
+        }
+    
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
