@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PathologicalGames;
 using System;
-using com.ootii.Messages;
-using GameLogic;
-using life.promot;
 
 public class BuoyMaker : MonoBehaviour
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PathologicalGames;
 using System;
-using com.ootii.Messages;
-using GameLogic;
 
 [Serializable]
 public class BuoySection

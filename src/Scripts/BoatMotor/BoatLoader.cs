@@ -14,6 +14,7 @@ public class BoatLoader : MonoBehaviour {
     void Awake() 
     {
         _instance = this;
+        LoadBoat();
 	}
 
      public void LoadBoat() 

@@ -77,7 +77,7 @@ public class Loading : MonoBehaviour {
         LoadLevel();
     }
 
-    public static void LoadScene(string loadingTargetSceneValue, LoadingType loadingTypeValue, System.Action callback = null, float showLoadingDelay = 0, bool showInterstialAd = false)
+    public static void LoadScene(string loadingTargetSceneValue, LoadingType loadingTypeValue = LoadingType.Normal, System.Action callback = null, float showLoadingDelay = 0, bool showInterstialAd = false)
     {
         TimeManager.scale = 1;
         if (loadingTypeValue == LoadingType.Normal && !showInterstialAd)

@@ -12,7 +12,7 @@ public static class ExtensionMethod
         }
     }
 
-    public static bool FloatEqule(float a, float b)
+    public static bool FloatEqule(this float a, float b)
     {
         if (Mathf.Abs(a - b) < FloatPrecision)
         {
@@ -21,7 +21,7 @@ public static class ExtensionMethod
         return false;
     }
 
-    public static bool FloatEquleZero(float a)
+    public static bool FloatEquleZero(this float a)
     {
         return FloatEqule(a, 0);
     }

@@ -1,0 +1,7 @@
+public enum LoadingType
+{
+	Normal,
+	Async,
+	Additive,
+	AdditiveAsync
+}

@@ -1,0 +1,7 @@
+public enum StoreItemType
+{
+    CoinOnly,
+    CoinAndRemoveAds,
+    UnlockCar,
+    SpecialOffer
+}

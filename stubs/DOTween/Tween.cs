@@ -1,0 +1,252 @@
+// Stand-in for DOTween (DG.Tweening): tweens that run on the stand-in engine's frames, written from the scripts' calls.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+
+    public enum LoopType
+    {
+        Restart,
+        Yoyo,
+        Incremental
+    }
+
+    // A tween waits its delay, takes its start value, then plays its loops, one step per engine tick.
+    public abstract class Tween
+    {
+        const double Epsilon = 1e-5;
+
+        internal readonly object target;
+        internal readonly float duration;
+        internal float delay;
+        internal int loops = 1;
+        internal LoopType loopType;
+        internal Ease ease = Ease.OutQuad;
+        internal bool independentUpdate;
+        internal TweenCallback onComplete;
+        internal bool started;
+        internal bool active = true;
+        double elapsed;
+
+        internal Tween(object target, float duration)
+        {
+            this.target = target;
+            this.duration = duration;
+            Tweens.Add(this);
+        }
+
+        // Begin takes the start value; Apply shows start + (end - start) * (loop + t), t being the eased time.
+        internal abstract void Begin();
+
+        internal abstract void Apply(float t, int loop);
+
+        internal bool TargetGone
+        {
+            get
+            {
+                Object unityTarget = target as Object;
+                return !ReferenceEquals(unityTarget, null) && unityTarget == null;
+            }
+        }
+
+        internal void Step()
+        {
+            if (TargetGone)
+            {
+                active = false;
+                return;
+            }
+            elapsed += independentUpdate ? Time.unscaledDeltaTime : Time.deltaTime;
+            double played = elapsed - delay;
+            if (played < -Epsilon)
+            {
+                return;
+            }
+            if (!started)
+            {
+                started = true;
+                Begin();
+            }
+            if (loops >= 0 && (duration <= 0 || played >= (double)duration * loops - Epsilon))
+            {
+                active = false;
+                ApplyEnd();
+                Call(onComplete);
+                return;
+            }
+            if (duration <= 0)
+            {
+                Apply(1, 0);
+                return;
+            }
+            int loop = (int)Math.Floor(played / duration);
+            float u = Mathf.Clamp01((float)((played - (double)loop * duration) / duration));
+            if (loopType == LoopType.Yoyo && loop % 2 == 1)
+            {
+                Apply(Eases.Evaluate(ease, 1 - u), 0);
+            }
+            else
+            {
+                Apply(Eases.Evaluate(ease, u), loopType == LoopType.Incremental ? loop : 0);
+            }
+        }
+
+        // Kill with complete: jumps to the end of the last loop (of the first one for endless loops).
+        internal void Complete()
+        {
+            if (TargetGone)
+            {
+                return;
+            }
+            if (!started)
+            {
+                started = true;
+                Begin();
+            }
+            ApplyEnd();
+            if (loops >= 0)
+            {
+                Call(onComplete);
+            }
+        }
+
+        void ApplyEnd()
+        {
+            int last = Math.Max(loops, 1) - 1;
+            if (loopType == LoopType.Yoyo && last % 2 == 1)
+            {
+                Apply(0, 0);
+            }
+            else
+            {
+                Apply(1, loopType == LoopType.Incremental ? last : 0);
+            }
+        }
+
+        static void Call(TweenCallback callback)
+        {
+            if (callback == null)
+            {
+                return;
+            }
+            try
+            {
+                callback();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+    }
+
+    // A tween of a property of a target (DO... shortcuts).
+    public abstract class Tweener : Tween
+    {
+        internal Tweener(object target, float duration) : base(target, duration)
+        {
+        }
+    }
+
+    // The running tweens, stepped on the engine's tick after the scripts' Update; a quit drops them all.
+    internal static class Tweens
+    {
+        static readonly List<Tween> running = new List<Tween>();
+
+        static Tweens()
+        {
+            Player.tick += Tick;
+            Player.quitting += Clear;
+        }
+
+        internal static void Add(Tween tween)
+        {
+            running.Add(tween);
+        }
+
+        static void Tick()
+        {
+            foreach (Tween tween in running.ToArray())
+            {
+                if (!tween.active)
+                {
+                    continue;
+                }
+                try
+                {
+                    tween.Step();
+                }
+                catch (Exception e)
+                {
+                    tween.active = false;
+                    Debug.LogException(e);
+                }
+            }
+            running.RemoveAll(tween => !tween.active);
+        }
+
+        static void Clear()
+        {
+            foreach (Tween tween in running)
+            {
+                tween.active = false;
+            }
+            running.Clear();
+        }
+
+        internal static int Kill(object target, bool complete)
+        {
+            int killed = 0;
+            foreach (Tween tween in running.ToArray())
+            {
+                if (tween.active && tween.target != null && ReferenceEquals(tween.target, target))
+                {
+                    tween.active = false;
+                    running.Remove(tween);
+                    killed++;
+                    if (complete)
+                    {
+                        tween.Complete();
+                    }
+                }
+            }
+            return killed;
+        }
+    }
+
+    public static class DOTween
+    {
+        public static int Kill(object target, bool complete = false)
+        {
+            return Tweens.Kill(target, complete);
+        }
+    }
+
+    public static class DOVirtual
+    {
+        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        {
+            return new DelayedCallTween(delay) { onComplete = callback, independentUpdate = ignoreTimeScale, ease = Ease.Linear };
+        }
+    }
+
+    // A tween without target or value: its duration is the delay, its OnComplete the call.
+    internal sealed class DelayedCallTween : Tween
+    {
+        internal DelayedCallTween(float delay) : base(null, delay)
+        {
+        }
+
+        internal override void Begin()
+        {
+        }
+
+        internal override void Apply(float t, int loop)
+        {
+        }
+    }
+}
