@@ -87,6 +87,7 @@ public static class Build
     {
         UITween tween = target.gameObject.AddComponent<UITween>();
         tween.tweenName = tweenName;
+        tween.target = target.transform;
         tween.autoHideDelay = autoHideDelay;
         target.transform.localScale = Vector3.zero;
         return tween;

@@ -104,8 +104,7 @@ public static class Game
                     Menu(argument, string.Join(" ", words, 2, words.Length - 2));
                     break;
                 case "load":
-                    Application.LoadLevel(argument);
-                    Frames(2);
+                    Load(argument);
                     break;
                 case "show":
                     Console.Write(argument == null ? Show.Screen() : Show.Object(Find(argument), argument));
@@ -144,6 +143,14 @@ public static class Game
             throw new CommandException("no object named " + name);
         }
         return go;
+    }
+
+    // Opens a scene as the editor's play button does: the running game stops (and saves) and starts again in that scene.
+    public static void Load(string scene)
+    {
+        Application.Quit();
+        Application.LoadLevel(scene);
+        Frames(2);
     }
 
     // A key by its KeyCode name, or a touch held on an object's pointer handlers.
@@ -228,10 +235,10 @@ public static class Game
         Frames(1);
     }
 
-    // Screen point of an object, seen by a camera at the origin looking along +z (the UI camera of the scenes).
+    // Screen point of an object, seen by a camera at its root's origin looking along +z (the UI camera of the scenes).
     static Vector2 ScreenPoint(GameObject go)
     {
-        Vector3 p = go.transform.position;
+        Vector3 p = go.transform.position - go.transform.root.position;
         return new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f);
     }
 

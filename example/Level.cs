@@ -13,6 +13,8 @@ public static class Level
     public const int TutorialLevel = 2;
     public const int ParkingLevel = 3;
     public const int FreeModeLevel = 100;
+    // The level UI stands apart from the water, so that its colliders never meet the boat's; its camera is at its origin.
+    static readonly Vector3 UiOrigin = new Vector3(0, 10000, 0);
 
     public static void RegisterPrefabs()
     {
@@ -88,6 +90,7 @@ public static class Level
             new SmoothFollowData { name = "Win", distance = 6, height = 2, angleOffset = 180 },
             new SmoothFollowData { name = "Over", distance = 12, height = 8 }
         };
+        Effects.Boat(boat);
         return Fill(go);
     }
 
@@ -150,6 +153,7 @@ public static class Level
             park.transform.localScale = new Vector3(4, 1, 6);
         }
         Add<WinCamera>("WinCamera", world).gameObject.AddComponent<Camera>();
+        Effects.Scenery(world, level);
         Add<LevelPrefabMaker>("LevelPrefabMaker", world);
         Fill(world.gameObject);
     }
@@ -191,6 +195,7 @@ public static class Level
     static GameObject LevelUi()
     {
         GameRunCtrl run = UiRoot<GameRunCtrl>("UI");
+        run.transform.position = UiOrigin;
         Scenes.Music((RectTransform)run.transform);
         run.buttonDownColor = Color.gray;
         run.buttonUpColor = Color.white;
@@ -218,6 +223,7 @@ public static class Level
 
         run.getReady = Add<GetReady>("GetReady", run);
         run.getReady.lightsParent = Ui("Lights", run.getReady);
+        run.getReady.lightElements = new List<LayoutElement>();
         for (int i = 0; i < 3; i++)
         {
             LayoutElement light = Add<LayoutElement>("LightElement" + (i + 1), run.getReady.lightsParent);
@@ -294,6 +300,7 @@ public static class Level
             tutorial.nextStepButton.Add(Button("Next" + (i + 1), message, tutorial, "NextStep"));
         }
         tutorial.bgMask = Go("TutorialMask", tutorial);
+        Effects.Hud(run);
         return Fill(run.gameObject);
     }
 

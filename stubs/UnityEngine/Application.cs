@@ -117,9 +117,17 @@ namespace UnityEngine
             Console.WriteLine("Error: " + message);
         }
 
+        // The exception and the frames of its stack that are the scripts' own.
         public static void LogException(Exception exception)
         {
-            Console.WriteLine("Exception: " + exception);
+            Console.WriteLine(exception.GetType().Name + ": " + exception.Message);
+            foreach (string frame in (exception.StackTrace ?? string.Empty).Split('\n'))
+            {
+                if (!frame.Contains(" System.") && !frame.Contains("UnityEngine.") && !frame.Contains("InvokeStub_"))
+                {
+                    Console.WriteLine(frame.TrimEnd());
+                }
+            }
         }
     }
 

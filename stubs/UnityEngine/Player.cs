@@ -401,6 +401,7 @@ namespace UnityEngine
                 Application.loadedLevel = SceneIndex(name);
             }
             Build(scenes[name]);
+            DestroyDue();
             if (operation != null)
             {
                 operation.Finish();
