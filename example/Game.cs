@@ -191,7 +191,8 @@ public static class Game
     {
         GameObject go = Target(name);
         Button button = go.GetComponent<Button>();
-        if (button == null)
+        IPointerClickHandler clickable = (IPointerClickHandler)button ?? go.GetComponent<Toggle>();
+        if (clickable == null)
         {
             throw new CommandException(name + " is not a button");
         }
@@ -199,11 +200,19 @@ public static class Game
         {
             throw new CommandException(name + " is not on screen");
         }
-        if (!button.enabled || !button.interactable)
+        if (button != null && (!button.enabled || !button.interactable))
         {
             throw new CommandException(name + " is disabled");
         }
-        button.OnPointerClick(new PointerEventData { position = ScreenPoint(go) });
+        // As the event system does, the tap goes to the topmost target: a child button on screen covers its parent.
+        foreach (Button cover in go.GetComponentsInChildren<Button>())
+        {
+            if (cover.gameObject != go && Visible(cover.gameObject))
+            {
+                throw new CommandException(name + " is covered by " + cover.name);
+            }
+        }
+        clickable.OnPointerClick(new PointerEventData { position = ScreenPoint(go) });
         Frames(1);
     }
 

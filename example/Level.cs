@@ -176,6 +176,14 @@ public static class Level
                 SphereCollider sphere = maker.gameObject.AddComponent<SphereCollider>();
                 sphere.isTrigger = true;
                 sphere.radius = 2;
+                if (flyItem)
+                {
+                    ((FlyItemFreemodeMaker)maker).triggerCollider = sphere;
+                }
+                else
+                {
+                    ((CircleTriggerMaker)maker).triggerCollider = sphere;
+                }
             }
         }
         manager.GetCircleTriggerMakerList();
@@ -216,6 +224,8 @@ public static class Level
 
         run.timeInfo = Add<TimeInfo>("Time", run);
         run.timeInfo.TimetextAll = Add<Text>("TimeText", run.timeInfo);
+        run.timeInfo.normalColor = Color.white;
+        run.timeInfo.warningColor = Color.red;
         UITween pulse = Tween("Time", run.timeInfo.TimetextAll, 0.2f);
         pulse.showScale = Vector3.one * 1.3f;
         pulse.hideScale = Vector3.one;
@@ -235,6 +245,7 @@ public static class Level
         run.speedInfo = Add<SpeedInfo>("Speedometer", run);
         run.speedInfo.useShipMaxSpeed = true;
         run.speedInfo.fillSpeed = 2;
+        run.speedInfo.pointerRotationLimit = new Vector2(120, -120);
 
         run.cirlceGradeInfos = Ui("CircleGrade", run);
         run.completeCircleCountText = Add<Text>("CircleCount", run.cirlceGradeInfos);
@@ -260,9 +271,12 @@ public static class Level
         run.pause = Menu<pausemenu>("PauseMenu", "Pause", run);
         Button("Resume", run.pause.root, run, "HidePause");
         MenuButtons("Pause", run.pause.root, run);
+        Scenes.Coins(run.pause.root);
+        run.pause.pasuseSpecialOffer = Prefabs.SpecialOffer("PauseSpecialOffer", run.pause.root, SpecialOfferType.Pause);
         run.lose = Menu<pausemenu>("GameOverMenu", "GameOver", run);
         run.lose.isGameOverMenu = true;
         MenuButtons("GameOver", run.lose.root, run);
+        run.lose.levelButtons = new List<Button>(run.lose.root.GetComponentsInChildren<Button>(true));
         run.winMenu = WinMenu(run);
 
         run.freeModePause = Menu<FreeModePauseMenu>("FreeModePauseMenu", "FreeModePause", run);
@@ -298,8 +312,10 @@ public static class Level
             Text message = Add<Text>("Message" + (i + 1), messages);
             message.text = texts[i];
             tutorial.nextStepButton.Add(Button("Next" + (i + 1), message, tutorial, "NextStep"));
+            message.gameObject.SetActive(false);
         }
         tutorial.bgMask = Go("TutorialMask", tutorial);
+        tutorial.bgMask.SetActive(false);
         Effects.Hud(run);
         return Fill(run.gameObject);
     }

@@ -8,7 +8,7 @@ public static class Prefabs
 {
     public static void Register()
     {
-        Player.AddPrefab("Main", () => Go("Main", null, typeof(Main)));
+        Player.AddPrefab("Main", () => { Main main = Add<Main>("Main"); main.totalLevel = Scenes.LevelCount; return main.gameObject; });
         Player.AddPrefab("LevelTimeManager", () => Go("LevelTimeManager", null, typeof(LevelTimeManager)));
         Player.AddPrefab("BoatUnlockPrices", BoatUnlockPrices);
         Player.AddPrefab("Prefab/ZallalinSDKManager", ZallalinSDKManager);
@@ -94,7 +94,7 @@ public static class Prefabs
 
     public static StoreItem StoreItem(string name, Component parent, StoreItemType type, string goodId, int count)
     {
-        StoreItem item = Add<StoreItem>(name, parent);
+        StoreItem item = parent == null ? UiRoot<StoreItem>(name) : Add<StoreItem>(name, parent);
         item.gameObject.AddComponent<Image>();
         item.itemType = type;
         item.goodId = goodId;
@@ -103,11 +103,22 @@ public static class Prefabs
         return item;
     }
 
+    // A menu's special offer: every showInterval-th time it puts the SpecialOfferItem prefab in its place.
+    public static SpecialOffer SpecialOffer(string name, Component parent, SpecialOfferType type)
+    {
+        SpecialOffer offer = Add<SpecialOffer>(name, parent);
+        offer.offerType = type;
+        offer.specialOfferStoreItemPrefab = (GameObject)Resources.Load("SpecialOfferItem");
+        offer.loaderImageFrame = offer.gameObject.AddComponent<Image>();
+        return offer;
+    }
+
     // The store: as the prefab that shows in place, or (with its parent given) as the Store scene's own.
     public static StoreControl Store(Component parent)
     {
         StoreControl store = parent == null ? UiRoot<StoreControl>("StoreControl") : Add<StoreControl>("StoreControl", parent);
         store.itemsParent = Go("Items", store);
+        store.itemsBgs = Sprites("StoreItemBg", 3);
         store.items = new[]
         {
             StoreItem("StoreItem1", store.itemsParent.transform, StoreItemType.CoinOnly, "", 0),
@@ -129,7 +140,7 @@ public static class Prefabs
         store.stateInCurrentWhenComeFromUIMenu = parent == null;
         store.stateInCurrentWhenComeFromUILevel = false;
         Button("StoreBack", store, store, "Hide");
-        Scenes.Coins(store);
+        store.gameCoinButton = Scenes.Coins(store).addCoinButtonComponent;
         Fill(store.gameObject);
         return store;
     }

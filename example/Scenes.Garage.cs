@@ -15,7 +15,7 @@ public static partial class Scenes
         garage.boatList = new CarSelectItem[Level.BoatCount];
         for (int i = 0; i < Level.BoatCount; i++)
         {
-            CarSelectItem item = Add<CarSelectItem>("GarageBoat" + i, boats);
+            CarSelectItem item = Add<CarSelectItem>("GarageBoat" + i, boats).At(garage.boatOffset, 1);
             item.gameObject.AddComponent<Rigidbody>().isKinematic = true;
             item.targetBoat = Level.Boat(item.gameObject, i);
             item.boatPainter = item.GetComponent<BoatPainter>();

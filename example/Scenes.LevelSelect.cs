@@ -39,12 +39,18 @@ public static partial class Scenes
         dots.pageSelect = pages;
         for (int i = 0; i < 3; i++)
         {
-            dots.dots.Add(Add<Image>("Dot", Ui("Element" + (i + 1), dots)));
+            dots.dots.Add(Add<Image>("Dot", Add<LayoutElement>("Element" + (i + 1), dots)));
         }
 
         FreeModeControl free = Add<FreeModeControl>("FreeMode", canvas);
         free.freeModeButton = SelfButton("FreeModeButton", free, free, "OnFreeMode");
         free.lockImages = Go("Lock", free);
+        free.coinText = Add<Text>("Price", free.lockImages.transform);
+        free.freeModeText = Add<Text>("FreeModeText", free);
+        free.freeModeText.text = "Free Mode";
+        free.normalXPosition = 40;
+        free.normalFontSize = 28;
+        free.unlockFontSize = 36;
         free.unlockCoin = 3000;
         free.tweenIntervalRandom = new Vector2(2, 4);
         free.tweenDuration = 0.5f;

@@ -8,7 +8,7 @@ public static partial class Scenes
 {
     public static void Register()
     {
-        Player.AddScene("boot", () => Add<SceneLoad>("SceneLoad"));
+        Player.AddScene("boot", () => { Add<SceneLoad>("SceneLoad"); Effects.Fps(); });
         Player.AddScene("gamecover", Cover);
         Player.AddScene("Garage", Garage);
         Player.AddScene("levelselect", LevelSelect);
@@ -19,7 +19,10 @@ public static partial class Scenes
 
     public static RectTransform Music(RectTransform canvas)
     {
-        Add<BgMusicControl>("BgMusic", canvas);
+        BgMusicControl music = Add<BgMusicControl>("BgMusic", canvas);
+        music.bgMusic = Add<AudioSource>("bgMusic", music);
+        music.bgMusic.clip = new AudioClip { name = "BgMusic" };
+        music.bgMusic.loop = true;
         return canvas;
     }
 
@@ -64,7 +67,9 @@ public static partial class Scenes
         button.onClick.AddPersistentListener(sound, "OnClick");
         sound.isMusic = music;
         sound.openSprite = Add<Image>(name + "On", sound);
+        sound.openSprite.sprite = Sprite(name + "On");
         sound.closeSprite = Add<Image>(name + "Off", sound);
+        sound.closeSprite.sprite = Sprite(name + "Off");
         return sound;
     }
 

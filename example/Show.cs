@@ -88,6 +88,22 @@ public static class Show
         {
             return ((Button)c).enabled ? "[button]" : "[button disabled]";
         }
+        if (c is AudioSource)
+        {
+            return ((AudioSource)c).isPlaying ? (((AudioSource)c).mute ? "[playing, muted]" : "[playing]") : null;
+        }
+        if (c is Camera)
+        {
+            return ((Camera)c).enabled ? "[camera]" : "[camera off]";
+        }
+        if (c is ParticleSystem)
+        {
+            return ((ParticleSystem)c).isPlaying ? "[playing]" : null;
+        }
+        if (c is Renderer)
+        {
+            return ((Renderer)c).enabled ? null : "[renderer off]";
+        }
         if (c is ImageNumberFont)
         {
             return "digits \"" + ((ImageNumberFont)c).text + "\"";

@@ -180,13 +180,16 @@ namespace UnityEngine
             }
         }
 
+        // Unity leaves the order of Start between objects open; here the objects made last start first.
         static void StartPhase()
         {
             bool any = true;
             while (any)
             {
                 any = false;
-                foreach (GameObject go in world.ToArray())
+                GameObject[] objects = world.ToArray();
+                Array.Reverse(objects);
+                foreach (GameObject go in objects)
                 {
                     foreach (Component c in go.components.ToArray())
                     {

@@ -30,6 +30,11 @@ public class ItemCtrl : MonoBehaviour
 		HOTween.To (transform, 1f, new TweenParms().Prop("localScale", new PlugVector3(Vector3.zero)).Delay(0f).UpdateType(UpdateType.Update).Loops(1, LoopType.Restart).Ease(EaseType.EaseOutExpo).OnComplete(Dispose));	
 	}
 	
+	private void OnTriggerEnter(Collider other)
+	{
+		StarEndAnimate();
+	}
+	
 	private void Dispose()
 	{
 		Destroy(gameObject);

@@ -321,6 +321,7 @@ public class BuoyMaker : MonoBehaviour
                 return targetIndex;
             }
         }
+        targetIndex = -1;
         for (int i = 0; i < sectionInstance.Count; i++)
         {
             if (sectionInstance[i].sectionPainter == targetPainter)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI (UnityEngine.UI): the components as plain state; Button reports clicks to its onClick.
+// Stand-in for the Unity engine's UI (UnityEngine.UI): the components as plain state; Button reports clicks to its onClick, a click flips a Toggle.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -60,9 +60,14 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Toggle : MonoBehaviour
+    public class Toggle : MonoBehaviour, IPointerClickHandler
     {
         public bool isOn = true;
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            isOn = !isOn;
+        }
     }
 
     public class LayoutElement : MonoBehaviour

@@ -46,7 +46,7 @@ public class ShowFps : MonoBehaviour
 	void Update()
 	{
 		//Add current FPS to accumulated (FPS during interval)
-		accum += (TimeManager.scale/Time.deltaTime);
+		accum += (1/Time.unscaledDeltaTime);
 		timeleft -= Time.deltaTime;
 		frames++;
 
