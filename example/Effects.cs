@@ -136,7 +136,7 @@ public static class Effects
     }
 
     // Arrows, bonus stars, a road, an Out zone.
-    public static void Scenery(Transform world, int level)
+    public static void Scenery(Transform world)
     {
         Transform scenery = Go("Scenery", world).transform;
         Material arrow = new Material("Arrow");

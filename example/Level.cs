@@ -153,7 +153,7 @@ public static class Level
             park.transform.localScale = new Vector3(4, 1, 6);
         }
         Add<WinCamera>("WinCamera", world).gameObject.AddComponent<Camera>();
-        Effects.Scenery(world, level);
+        Effects.Scenery(world);
         Add<LevelPrefabMaker>("LevelPrefabMaker", world);
         Fill(world.gameObject);
     }

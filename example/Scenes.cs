@@ -91,9 +91,9 @@ public static partial class Scenes
     {
         HighScoreItem item = Add<HighScoreItem>(name, parent);
         item.infoRoot = Ui("Info", item);
-        item.rankId = Add<Image>("Rank", item.infoRoot);
-        item.rankNameTextMesh = Add<Text>("Name", item.infoRoot);
-        item.rankScoreTextMesh = Add<Text>("Score", item.infoRoot);
+        item.rankId = Add<Image>("Rank", item);
+        item.rankNameTextMesh = Add<Text>("Name", item);
+        item.rankScoreTextMesh = Add<Text>("Score", item);
         item.specialFrame = Add<Image>("Frame", item);
         item.emptyScoreSpriteScale = Vector3.one;
         return item;

@@ -1,27 +1,9 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class CoverTests : GameTest
 {
-    static string Output(params string[] lines)
-    {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Run(lines);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
-    }
-
     static bool Playing(string name)
     {
         return Find<AudioSource>(name).isPlaying;

@@ -8,8 +8,6 @@ public class FreeModeTests : GameTest
     static GameRunCtrl Ctrl => GameRunCtrl.GetSingle();
     static DW_BoatController Boat => DW_BoatController.GetSingle();
     static CircleTriggerMakerManager Makers => CircleTriggerMakerManager.GetInstance();
-    static string Text(string name) => Find<Text>(name).text;
-    static bool Shown(string name) => Game.Find(name) is GameObject go && go.activeInHierarchy && go.transform.lossyScale.x > 0;
 
     static void Chances(float circle, float flyItem)
     {

@@ -1,27 +1,9 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class GarageTests : GameTest
 {
-    static string Output(params string[] lines)
-    {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Run(lines);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
-    }
-
     static Color Paint(int boat)
     {
         return Find<BoatPainter>("GarageBoat" + boat).boatRenders[0].sharedMaterials[0].colors["_MainColor"];

@@ -7,8 +7,6 @@ public class RaceTests : GameTest
 {
     static GameRunCtrl Ctrl => GameRunCtrl.GetSingle();
     static DW_BoatController Boat => DW_BoatController.GetSingle();
-    static string Text(string name) => Find<Text>(name).text;
-    static bool Shown(string name) => Game.Find(name) is GameObject go && go.activeInHierarchy && go.transform.lossyScale.x > 0;
     static float Speed => Boat.GetComponent<Rigidbody>().velocity.magnitude;
 
     [Fact]
