@@ -23,6 +23,7 @@ public static class Game
         Frames(3);
     }
 
+    // Runs frames; a scene that opens gets its first frame (its Start) at once, as the player shows it before any input.
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
@@ -32,6 +33,7 @@ public static class Game
             {
                 shownScene = Application.loadedLevelName;
                 Console.WriteLine("[scene " + shownScene + "]");
+                Player.RunFrame(FrameTime);
             }
         }
     }

@@ -27,6 +27,7 @@ namespace DG.Tweening
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal bool independentUpdate;
+        internal bool yoyoInverse;
         internal TweenCallback onComplete;
         internal bool started;
         internal bool active = true;
@@ -87,7 +88,8 @@ namespace DG.Tweening
             float u = Mathf.Clamp01((float)((played - (double)loop * duration) / duration));
             if (loopType == LoopType.Yoyo && loop % 2 == 1)
             {
-                Apply(Eases.Evaluate(ease, 1 - u), 0);
+                // yoyoInverse (HOTween's YoyoInverse): the way back eases as the way out does, instead of retracing it.
+                Apply(yoyoInverse ? 1 - Eases.Evaluate(ease, u) : Eases.Evaluate(ease, 1 - u), 0);
             }
             else
             {

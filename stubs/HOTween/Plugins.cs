@@ -13,10 +13,10 @@ namespace Holoville.HOTween.Plugins.Core
         }
 
         // The end value for a property starting at start: the plugin's value, or start plus it when relative.
-        internal abstract object End(object start, bool relative);
+        internal abstract Vector3 End(Vector3 start, bool relative);
 
         // The value to set at amount (0 start, 1 end, beyond for increments), given the property's current value.
-        internal abstract object Value(object current, object start, object end, float amount);
+        internal abstract Vector3 Value(Vector3 current, Vector3 start, Vector3 end, float amount);
     }
 }
 
@@ -33,16 +33,14 @@ namespace Holoville.HOTween.Plugins
             this.endValue = endValue;
         }
 
-        internal override object End(object start, bool relative)
+        internal override Vector3 End(Vector3 start, bool relative)
         {
-            return relative ? (Vector3)start + endValue : endValue;
+            return relative ? start + endValue : endValue;
         }
 
-        internal override object Value(object current, object start, object end, float amount)
+        internal override Vector3 Value(Vector3 current, Vector3 start, Vector3 end, float amount)
         {
-            Vector3 a = (Vector3)start;
-            Vector3 b = (Vector3)end;
-            return amount == 1 ? b : amount == 0 ? a : a + (b - a) * amount;
+            return amount == 1 ? end : amount == 0 ? start : start + (end - start) * amount;
         }
     }
 
@@ -56,20 +54,16 @@ namespace Holoville.HOTween.Plugins
             this.endValue = endValue;
         }
 
-        internal override object End(object start, bool relative)
+        internal override Vector3 End(Vector3 start, bool relative)
         {
-            Vector3 v = (Vector3)start;
-            v.y = relative ? v.y + endValue : endValue;
-            return v;
+            start.y = relative ? start.y + endValue : endValue;
+            return start;
         }
 
-        internal override object Value(object current, object start, object end, float amount)
+        internal override Vector3 Value(Vector3 current, Vector3 start, Vector3 end, float amount)
         {
-            Vector3 v = (Vector3)current;
-            float a = ((Vector3)start).y;
-            float b = ((Vector3)end).y;
-            v.y = amount == 1 ? b : amount == 0 ? a : a + (b - a) * amount;
-            return v;
+            current.y = amount == 1 ? end.y : amount == 0 ? start.y : start.y + (end.y - start.y) * amount;
+            return current;
         }
     }
 }

@@ -225,11 +225,6 @@ namespace UnityEngine
             Values[key] = value;
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
         public static void DeleteAll()
         {
             Values.Clear();

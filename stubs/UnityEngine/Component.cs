@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour, the scripts' base classes.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -26,11 +24,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
         }
 
         public T[] GetComponents<T>()

@@ -12,10 +12,6 @@ namespace UnityEngine
         bool active = true;
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -29,11 +25,6 @@ namespace UnityEngine
                     AddComponent(type);
                 }
             }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public Transform transform

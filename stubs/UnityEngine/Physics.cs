@@ -228,11 +228,6 @@ namespace UnityEngine
     {
         public Vector3 relativeVelocity;
         public Collider collider;
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
     }
 
     public struct RaycastHit

@@ -5,21 +5,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static int currentSeed = Environment.TickCount;
-        private static System.Random generator = new System.Random(currentSeed);
-
-        public static int seed
-        {
-            get
-            {
-                return currentSeed;
-            }
-            set
-            {
-                currentSeed = value;
-                generator = new System.Random(value);
-            }
-        }
+        private static System.Random generator = new System.Random(Environment.TickCount);
 
         // Uniform in [0, 1], both ends included, as Unity's.
         public static float value { get { return generator.Next(0, (1 << 24) + 1) / (float)(1 << 24); } }
@@ -29,21 +15,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : generator.Next(min, max);
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.sqrMagnitude <= 1f)
-                    {
-                        return p;
-                    }
-                }
-            }
         }
 
         public static Vector3 insideUnitSphere
