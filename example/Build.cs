@@ -87,7 +87,6 @@ public static class Build
     {
         UITween tween = target.gameObject.AddComponent<UITween>();
         tween.tweenName = tweenName;
-        tween.target = target.transform;
         tween.autoHideDelay = autoHideDelay;
         target.transform.localScale = Vector3.zero;
         return tween;
@@ -106,16 +105,6 @@ public static class Build
             sprites.Add(Sprite(prefix + i));
         }
         return sprites;
-    }
-
-    public static T[] Children<T>(string prefix, Component parent, int count) where T : Component
-    {
-        T[] children = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            children[i] = Add<T>(prefix + (i + 1), parent);
-        }
-        return children;
     }
 
     // What Unity's serialization gives a scene's scripts for the fields it leaves empty.

@@ -10,12 +10,7 @@ public static class Editor
     public static void Scene()
     {
         Transform world = Go("Editor").transform;
-        BoatLoader boats = Add<BoatLoader>("BoatLoader", world).At(0, 0, -6);
-        boats.boatPrefabs = new DW_BoatController[Level.BoatCount];
-        for (int i = 0; i < Level.BoatCount; i++)
-        {
-            boats.boatPrefabs[i] = Prefabs.Load<DW_BoatController>("Boat" + i);
-        }
+        BoatLoader boats = Level.Start(world).At(0, 0, -6);
         Add<LevelPrefabMaker>("LevelPrefabMaker", world);
         BuoyMaker maker = Track(world, boats);
         Makers(world, maker);

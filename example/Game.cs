@@ -38,11 +38,6 @@ public static class Game
         }
     }
 
-    public static void Wait(float seconds)
-    {
-        Frames(Mathf.RoundToInt(seconds / FrameTime));
-    }
-
     // The object of that name in the loaded scene (and the objects kept between scenes): an active one first.
     public static GameObject Find(string name)
     {
@@ -90,7 +85,7 @@ public static class Game
             switch (command)
             {
                 case "wait":
-                    Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+                    Frames(Mathf.RoundToInt(float.Parse(argument, CultureInfo.InvariantCulture) / FrameTime));
                     break;
                 case "press":
                 case "release":
@@ -161,14 +156,7 @@ public static class Game
         KeyCode key;
         if (Enum.TryParse(name, out key) && !int.TryParse(name, out _))
         {
-            if (down)
-            {
-                Player.Press(key);
-            }
-            else
-            {
-                Player.Release(key);
-            }
+            Player.Key(key, down);
         }
         else
         {

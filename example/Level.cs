@@ -119,7 +119,7 @@ public static class Level
         return item;
     }
 
-    static BoatLoader Start(Transform world)
+    public static BoatLoader Start(Transform world)
     {
         BoatLoader loader = Add<BoatLoader>("BoatLoader", world);
         loader.boatPrefabs = new DW_BoatController[BoatCount];
@@ -249,7 +249,11 @@ public static class Level
 
         run.cirlceGradeInfos = Ui("CircleGrade", run);
         run.completeCircleCountText = Add<Text>("CircleCount", run.cirlceGradeInfos);
-        run.circleStars = Children<Image>("CircleStar", run.cirlceGradeInfos, 3);
+        run.circleStars = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            run.circleStars[i] = Add<Image>("CircleStar" + (i + 1), run.cirlceGradeInfos);
+        }
         run.circleStarLightSprite = Sprite("StarLight");
         run.circleStarDarkSprite = Sprite("StarDark");
         run.cirlceScoreInfos = Ui("CircleScore", run);

@@ -5,8 +5,6 @@ using Xunit;
 
 public class FreeModeTests : GameTest
 {
-    static GameRunCtrl Ctrl => GameRunCtrl.GetSingle();
-    static DW_BoatController Boat => DW_BoatController.GetSingle();
     static CircleTriggerMakerManager Makers => CircleTriggerMakerManager.GetInstance();
 
     static void Chances(float circle, float flyItem)

@@ -20,6 +20,9 @@ public abstract class GameTest : IDisposable
         Application.Quit();
     }
 
+    protected static GameRunCtrl Ctrl => GameRunCtrl.GetSingle();
+    protected static DW_BoatController Boat => DW_BoatController.GetSingle();
+
     protected static void Run(params string[] lines)
     {
         foreach (string line in lines)

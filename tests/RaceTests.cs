@@ -5,8 +5,6 @@ using Xunit;
 
 public class RaceTests : GameTest
 {
-    static GameRunCtrl Ctrl => GameRunCtrl.GetSingle();
-    static DW_BoatController Boat => DW_BoatController.GetSingle();
     static float Speed => Boat.GetComponent<Rigidbody>().velocity.magnitude;
 
     [Fact]

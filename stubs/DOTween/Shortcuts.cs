@@ -8,10 +8,7 @@ namespace DG.Tweening
 {
     public enum RotateMode
     {
-        Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
+        Fast
     }
 
     public static class ShortcutExtensions
@@ -46,9 +43,9 @@ namespace DG.Tweening
             }, new Vector3(0, endValue, 0));
         }
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
-            return new RotateTweener(target, duration, endValue, mode);
+            return new RotateTweener(target, duration, endValue);
         }
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
@@ -56,9 +53,9 @@ namespace DG.Tweening
             return new VectorTweener(target, duration, () => new Vector3(target.fillAmount, 0, 0), v => target.fillAmount = v.x, new Vector3(Mathf.Clamp01(endValue), 0, 0));
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static void DOKill(this Component target)
         {
-            return DOTween.Kill(target, complete);
+            DOTween.Kill(target);
         }
     }
 
@@ -82,36 +79,31 @@ namespace DG.Tweening
             startValue = getter();
         }
 
-        internal override void Apply(float t, int loop)
+        internal override void Apply(float t)
         {
-            float amount = loop + t;
-            setter(amount == 1 ? endValue : amount == 0 ? startValue : startValue + (endValue - startValue) * amount);
+            setter(t == 1 ? endValue : t == 0 ? startValue : startValue + (endValue - startValue) * t);
         }
     }
 
-    // Fast: the shortest turn to the end rotation (its quaternion taken on the start's side, so a full turn ends equal to the start); FastBeyond360: the Euler angles themselves; the Add modes: endValue added on world or local axes.
+    // Fast: the shortest turn to the end rotation (its quaternion taken on the start's side, so a full turn ends equal to the start).
     internal sealed class RotateTweener : Tweener
     {
         readonly Transform transform;
         readonly Vector3 endValue;
-        readonly RotateMode mode;
         Quaternion startRotation;
         Quaternion endRotation;
-        Vector3 startAngles;
         Vector3 axis = Vector3.up;
         float angle;
 
-        internal RotateTweener(Transform target, float duration, Vector3 endValue, RotateMode mode) : base(target, duration)
+        internal RotateTweener(Transform target, float duration, Vector3 endValue) : base(target, duration)
         {
             transform = target;
             this.endValue = endValue;
-            this.mode = mode;
         }
 
         internal override void Begin()
         {
             startRotation = transform.rotation;
-            startAngles = transform.eulerAngles;
             endRotation = Quaternion.Euler(endValue);
             if (Quaternion.Dot(startRotation, endRotation) < 0)
             {
@@ -127,24 +119,9 @@ namespace DG.Tweening
             }
         }
 
-        internal override void Apply(float t, int loop)
+        internal override void Apply(float t)
         {
-            float amount = loop + t;
-            switch (mode)
-            {
-                case RotateMode.Fast:
-                    transform.rotation = amount == 1 ? endRotation : startRotation * Quaternion.AngleAxis(angle * amount, axis);
-                    break;
-                case RotateMode.FastBeyond360:
-                    transform.eulerAngles = amount == 1 ? endValue : startAngles + (endValue - startAngles) * amount;
-                    break;
-                case RotateMode.WorldAxisAdd:
-                    transform.rotation = Quaternion.Euler(endValue * amount) * startRotation;
-                    break;
-                default:
-                    transform.rotation = startRotation * Quaternion.Euler(endValue * amount);
-                    break;
-            }
+            transform.rotation = t == 1 ? endRotation : startRotation * Quaternion.AngleAxis(angle * t, axis);
         }
     }
 
@@ -180,7 +157,7 @@ namespace DG.Tweening
             }
         }
 
-        internal override void Apply(float t, int loop)
+        internal override void Apply(float t)
         {
             t = Mathf.Clamp01(t);
             if (t >= 1 || t <= 0)

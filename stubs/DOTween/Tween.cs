@@ -11,8 +11,7 @@ namespace DG.Tweening
     public enum LoopType
     {
         Restart,
-        Yoyo,
-        Incremental
+        Yoyo
     }
 
     // A tween waits its delay, takes its start value, then plays its loops, one step per engine tick.
@@ -40,10 +39,10 @@ namespace DG.Tweening
             Tweens.Add(this);
         }
 
-        // Begin takes the start value; Apply shows start + (end - start) * (loop + t), t being the eased time.
+        // Begin takes the start value; Apply shows start + (end - start) * t, t being the eased time.
         internal abstract void Begin();
 
-        internal abstract void Apply(float t, int loop);
+        internal abstract void Apply(float t);
 
         internal bool TargetGone
         {
@@ -75,13 +74,17 @@ namespace DG.Tweening
             if (loops >= 0 && (duration <= 0 || played >= (double)duration * loops - Epsilon))
             {
                 active = false;
-                ApplyEnd();
-                Call(onComplete);
+                // The end of the last loop: back at the start after an even number of yoyo loops.
+                Apply(loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : 1);
+                if (onComplete != null)
+                {
+                    onComplete();
+                }
                 return;
             }
             if (duration <= 0)
             {
-                Apply(1, 0);
+                Apply(1);
                 return;
             }
             int loop = (int)Math.Floor(played / duration);
@@ -89,59 +92,11 @@ namespace DG.Tweening
             if (loopType == LoopType.Yoyo && loop % 2 == 1)
             {
                 // yoyoInverse (HOTween's YoyoInverse): the way back eases as the way out does, instead of retracing it.
-                Apply(yoyoInverse ? 1 - Eases.Evaluate(ease, u) : Eases.Evaluate(ease, 1 - u), 0);
+                Apply(yoyoInverse ? 1 - Eases.Evaluate(ease, u) : Eases.Evaluate(ease, 1 - u));
             }
             else
             {
-                Apply(Eases.Evaluate(ease, u), loopType == LoopType.Incremental ? loop : 0);
-            }
-        }
-
-        // Kill with complete: jumps to the end of the last loop (of the first one for endless loops).
-        internal void Complete()
-        {
-            if (TargetGone)
-            {
-                return;
-            }
-            if (!started)
-            {
-                started = true;
-                Begin();
-            }
-            ApplyEnd();
-            if (loops >= 0)
-            {
-                Call(onComplete);
-            }
-        }
-
-        void ApplyEnd()
-        {
-            int last = Math.Max(loops, 1) - 1;
-            if (loopType == LoopType.Yoyo && last % 2 == 1)
-            {
-                Apply(0, 0);
-            }
-            else
-            {
-                Apply(1, loopType == LoopType.Incremental ? last : 0);
-            }
-        }
-
-        static void Call(TweenCallback callback)
-        {
-            if (callback == null)
-            {
-                return;
-            }
-            try
-            {
-                callback();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
+                Apply(Eases.Evaluate(ease, u));
             }
         }
     }
@@ -200,39 +155,34 @@ namespace DG.Tweening
             running.Clear();
         }
 
-        internal static int Kill(object target, bool complete)
+        internal static void Kill(object target)
         {
-            int killed = 0;
             foreach (Tween tween in running.ToArray())
             {
                 if (tween.active && tween.target != null && ReferenceEquals(tween.target, target))
                 {
                     tween.active = false;
                     running.Remove(tween);
-                    killed++;
-                    if (complete)
-                    {
-                        tween.Complete();
-                    }
                 }
             }
-            return killed;
         }
     }
 
     public static class DOTween
     {
-        public static int Kill(object target, bool complete = false)
+        // The scripts never ask to complete the tweens they kill.
+        public static void Kill(object target, bool complete = false)
         {
-            return Tweens.Kill(target, complete);
+            Tweens.Kill(target);
         }
     }
 
     public static class DOVirtual
     {
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        // On unscaled time, as DOTween's default ignoreTimeScale.
+        public static Tween DelayedCall(float delay, TweenCallback callback)
         {
-            return new DelayedCallTween(delay) { onComplete = callback, independentUpdate = ignoreTimeScale, ease = Ease.Linear };
+            return new DelayedCallTween(delay) { onComplete = callback, independentUpdate = true, ease = Ease.Linear };
         }
     }
 
@@ -247,7 +197,7 @@ namespace DG.Tweening
         {
         }
 
-        internal override void Apply(float t, int loop)
+        internal override void Apply(float t)
         {
         }
     }

@@ -8,21 +8,16 @@ using UnityEngine;
 
 namespace Holoville.HOTween
 {
-    // Update, LateUpdate and FixedUpdate all play on scaled time, once a frame.
+    // Update: on scaled time, once a frame.
     public enum UpdateType
     {
-        Update,
-        LateUpdate,
-        FixedUpdate,
-        TimeScaleIndependentUpdate
+        Update
     }
 
     public enum LoopType
     {
         Restart,
-        Yoyo,
-        YoyoInverse,
-        Incremental
+        YoyoInverse
     }
 
     // Each is the DOTween ease of the same curve.
@@ -43,7 +38,6 @@ namespace Holoville.HOTween
     {
         internal readonly List<Tweener.Property> props = new List<Tweener.Property>();
         internal float delay;
-        internal bool independentUpdate;
         internal int loops = 1;
         internal LoopType loopType;
         internal EaseType easeType = EaseType.EaseOutQuad;
@@ -69,7 +63,6 @@ namespace Holoville.HOTween
 
         public TweenParms UpdateType(UpdateType updateType)
         {
-            independentUpdate = updateType == Holoville.HOTween.UpdateType.TimeScaleIndependentUpdate;
             return this;
         }
 
@@ -94,7 +87,7 @@ namespace Holoville.HOTween
         }
     }
 
-    // A DOTween stand-in tween (delay, loops, ease, time, completion) that moves the named properties or fields of its target.
+    // A DOTween stand-in tween (delay, loops, ease, time, completion) that moves the named properties of its target.
     public class Tweener : Tween
     {
         internal sealed class Property
@@ -103,7 +96,6 @@ namespace Holoville.HOTween
             internal readonly ABSTweenPlugin plugin;
             internal readonly bool relative;
             internal PropertyInfo property;
-            internal FieldInfo field;
             internal Vector3 start;
             internal Vector3 end;
 
@@ -120,11 +112,9 @@ namespace Holoville.HOTween
         internal Tweener(object target, float duration, TweenParms parms) : base(target, duration)
         {
             delay = parms.delay;
-            independentUpdate = parms.independentUpdate;
             loops = parms.loops;
-            loopType = parms.loopType == LoopType.Restart ? DG.Tweening.LoopType.Restart
-                : parms.loopType == LoopType.Incremental ? DG.Tweening.LoopType.Incremental : DG.Tweening.LoopType.Yoyo;
             yoyoInverse = parms.loopType == LoopType.YoyoInverse;
+            loopType = yoyoInverse ? DG.Tweening.LoopType.Yoyo : DG.Tweening.LoopType.Restart;
             ease = (Ease)parms.easeType;
             onComplete = parms.onComplete == null ? null : new TweenCallback(parms.onComplete);
             Type type = target.GetType();
@@ -132,10 +122,9 @@ namespace Holoville.HOTween
             {
                 Property prop = new Property(p.name, p.plugin, p.relative);
                 prop.property = type.GetProperty(p.name, BindingFlags.Public | BindingFlags.Instance);
-                prop.field = prop.property == null ? type.GetField(p.name, BindingFlags.Public | BindingFlags.Instance) : null;
-                if (prop.property == null && prop.field == null)
+                if (prop.property == null)
                 {
-                    Debug.LogError("HOTween: " + type.Name + " has no property or field named " + p.name);
+                    Debug.LogError("HOTween: " + type.Name + " has no property named " + p.name);
                     continue;
                 }
                 props.Add(prop);
@@ -144,7 +133,7 @@ namespace Holoville.HOTween
 
         Vector3 Get(Property p)
         {
-            return (Vector3)(p.property != null ? p.property.GetValue(target) : p.field.GetValue(target));
+            return (Vector3)p.property.GetValue(target);
         }
 
         internal override void Begin()
@@ -156,19 +145,11 @@ namespace Holoville.HOTween
             }
         }
 
-        internal override void Apply(float t, int loop)
+        internal override void Apply(float t)
         {
             foreach (Property p in props)
             {
-                Vector3 value = p.plugin.Value(Get(p), p.start, p.end, loop + t);
-                if (p.property != null)
-                {
-                    p.property.SetValue(target, value);
-                }
-                else
-                {
-                    p.field.SetValue(target, value);
-                }
+                p.property.SetValue(target, p.plugin.Value(Get(p), p.start, p.end, t));
             }
         }
     }
@@ -177,16 +158,12 @@ namespace Holoville.HOTween
     {
         public static Tweener To(object target, float duration, TweenParms parms)
         {
-            if (target == null)
-            {
-                throw new ArgumentNullException("target");
-            }
             return new Tweener(target, duration, parms);
         }
 
-        public static int Kill(object target)
+        public static void Kill(object target)
         {
-            return DOTween.Kill(target);
+            DOTween.Kill(target);
         }
     }
 }

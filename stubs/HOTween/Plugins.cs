@@ -15,7 +15,7 @@ namespace Holoville.HOTween.Plugins.Core
         // The end value for a property starting at start: the plugin's value, or start plus it when relative.
         internal abstract Vector3 End(Vector3 start, bool relative);
 
-        // The value to set at amount (0 start, 1 end, beyond for increments), given the property's current value.
+        // The value to set at amount (0 start, 1 end), given the property's current value.
         internal abstract Vector3 Value(Vector3 current, Vector3 start, Vector3 end, float amount);
     }
 }

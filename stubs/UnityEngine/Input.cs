@@ -26,7 +26,6 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -84,7 +83,6 @@ namespace UnityEngine
             }
             else
             {
-                touch.deltaPosition = position - touchList[index].position;
                 touchList[index] = touch;
             }
         }
@@ -98,7 +96,6 @@ namespace UnityEngine
             {
                 Touch touch = touchList[i];
                 touch.phase = TouchPhase.Stationary;
-                touch.deltaPosition = Vector2.zero;
                 touchList[i] = touch;
             }
         }

@@ -8,33 +8,19 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
+        Force
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public float mass = 1;
         internal Vector3 force;
 
-        public void AddForce(Vector3 value, ForceMode mode = ForceMode.Force)
+        // A force on a body of mass 1.
+        public void AddForce(Vector3 value, ForceMode mode)
         {
-            if (mode == ForceMode.Impulse)
-            {
-                velocity += value / mass;
-            }
-            else if (mode == ForceMode.VelocityChange)
-            {
-                velocity += value;
-            }
-            else
-            {
-                force += mode == ForceMode.Force ? value / mass : value;
-            }
+            force += value;
         }
     }
 
@@ -121,7 +107,6 @@ namespace UnityEngine
             }
             hitInfo.point = ray.GetPoint(distance);
             hitInfo.distance = distance;
-            hitInfo.collider = this;
             return true;
         }
 
@@ -227,14 +212,12 @@ namespace UnityEngine
     public class Collision
     {
         public Vector3 relativeVelocity;
-        public Collider collider;
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public float distance;
-        public Collider collider;
     }
 
     public struct LayerMask
@@ -348,8 +331,8 @@ namespace UnityEngine
             }
             Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
             Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
-            Send(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = va - vb });
-            Send(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = vb - va });
+            Send(a, "OnCollision" + phase, new Collision { relativeVelocity = va - vb });
+            Send(b, "OnCollision" + phase, new Collision { relativeVelocity = vb - va });
         }
 
         // A message goes to the collider's object and, when that differs, to its rigidbody's object.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player loop that hosts the scripts. It calls their messages as Unity does,
 // runs frames with their fixed steps, loads scenes and prefabs from the tables the host fills, and clones objects.
-// Host entries: AddScene, AddPrefab, RunFrame, Press, Release, Touch.
+// Host entries: AddScene, AddPrefab, RunFrame, Key, Touch.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -89,14 +89,9 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        public static void Press(KeyCode key)
+        public static void Key(KeyCode key, bool down)
         {
-            Input.SetKey(key, true);
-        }
-
-        public static void Release(KeyCode key)
-        {
-            Input.SetKey(key, false);
+            Input.SetKey(key, down);
         }
 
         public static void Touch(int fingerId, Vector2 position, TouchPhase phase)

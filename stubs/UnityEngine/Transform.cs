@@ -3,12 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component
     {
         internal Vector3 m_LocalPosition;
@@ -189,16 +183,10 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
+        // About the transform's own axes.
+        public void Rotate(Vector3 eulerAngles)
         {
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles);
-            }
-            else
-            {
-                rotation = Quaternion.Euler(eulerAngles) * rotation;
-            }
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles);
         }
 
         internal void MoveTo(Transform other)

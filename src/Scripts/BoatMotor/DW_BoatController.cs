@@ -69,7 +69,7 @@ public class DW_BoatController : MonoBehaviour {
 
     void OnCollisionEnter(Collision collision)
     {
-        if (GameRunCtrl.GetSingle() != null && TimeReduce.GetInstance() != null)
+        if (TimeReduce.GetInstance() != null)
         {
             TimeReduce.GetInstance().Show(collision.relativeVelocity.magnitude);
         }

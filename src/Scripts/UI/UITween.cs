@@ -2,10 +2,9 @@ using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
 
-// A named UI tween: shows its target by scaling it up and hides it by scaling it down.
+// A named UI tween: shows its object by scaling it up and hides it by scaling it down.
 public class UITween : MonoBehaviour {
 	public string tweenName;
-	public Transform target;
 	public Vector3 showScale = Vector3.one;
 	public Vector3 hideScale = Vector3.zero;
 	public float showTime = 0.25f;
@@ -20,10 +19,6 @@ public class UITween : MonoBehaviour {
 
 	void Awake()
 	{
-		if (target == null)
-		{
-			target = transform;
-		}
 		tweens.Add(this);
 	}
 
@@ -37,7 +32,7 @@ public class UITween : MonoBehaviour {
 		TweenTo(showScale, showTime, showEase);
 		if (autoHideDelay >= 0)
 		{
-			target.DOScale(hideScale, hideTime).SetEase(hideEase).SetDelay(showTime + autoHideDelay).SetUpdate(true).OnComplete(EndTween);
+			transform.DOScale(hideScale, hideTime).SetEase(hideEase).SetDelay(showTime + autoHideDelay).SetUpdate(true).OnComplete(EndTween);
 		}
 	}
 
@@ -56,7 +51,7 @@ public class UITween : MonoBehaviour {
 		SetScale(hideScale);
 	}
 
-	// Puts the target at once where its show tween ends.
+	// Puts the object at once where its show tween ends.
 	public void SetTarget()
 	{
 		SetScale(showScale);
@@ -64,21 +59,21 @@ public class UITween : MonoBehaviour {
 
 	void SetScale(Vector3 scale)
 	{
-		target.DOKill();
+		transform.DOKill();
 		isTweening = false;
-		target.localScale = scale;
+		transform.localScale = scale;
 	}
 
 	void TweenTo(Vector3 scale, float duration, Ease ease)
 	{
-		target.DOKill();
+		transform.DOKill();
 		isTweening = true;
-		target.DOScale(scale, duration).SetEase(ease).SetUpdate(true).OnComplete(EndTween);
+		transform.DOScale(scale, duration).SetEase(ease).SetUpdate(true).OnComplete(EndTween);
 	}
 
 	void EndTween()
 	{
-		isTweening = autoHideDelay >= 0 && target.localScale != hideScale;
+		isTweening = autoHideDelay >= 0 && transform.localScale != hideScale;
 	}
 
 	public static void ShowTween(string name)
