@@ -63,6 +63,7 @@ public static class Effects
         spray.waterSprayPosition = new Vector2(0, 0.5f);
         spray.sprayTime = 0.5f;
         spray.waterSpray = new List<ParticleSystem> { Add<ParticleSystem>("SprayLeft", spray).At(-0.6f, 0), Add<ParticleSystem>("SprayRight", spray).At(0.6f, 0) };
+        spray.waterSpray.ForEach(p => p.playOnAwake = false);
 
         WindControl wind = Add<WindControl>("Wind", boat);
         wind.targetRigidBody = body;

@@ -115,7 +115,10 @@ public static class Level
         BoxCollider trigger = item.gameObject.AddComponent<BoxCollider>();
         trigger.isTrigger = true;
         trigger.size = new Vector3(4, 2, 4);
+        // The ramp pushes up and forward, harder than the fall, while the boat is over it.
         item.triggerTransform = Go("Push", item).transform;
+        item.triggerTransform.localRotation = Quaternion.Euler(-60, 0, 0);
+        item.torqueValue = 20;
         return item;
     }
 

@@ -16,7 +16,9 @@ public static partial class Scenes
         for (int i = 0; i < Level.BoatCount; i++)
         {
             CarSelectItem item = Add<CarSelectItem>("GarageBoat" + i, boats).At(garage.boatOffset, 1);
-            item.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+            Rigidbody body = item.gameObject.AddComponent<Rigidbody>();
+            body.isKinematic = true;
+            body.useGravity = false;
             item.targetBoat = Level.Boat(item.gameObject, i);
             item.boatPainter = item.GetComponent<BoatPainter>();
             garage.boatList[i] = item;

@@ -35,25 +35,23 @@ public class EffectsTests : GameTest
         Assert.InRange(counter.useTime, 2.4f, 7);
     }
 
-    // Job 1: spray on landing, the hull kept above the water, the rider thrown off as a ragdoll.
+    // Job 1: the ramp lifts the boat and it sprays on landing; at rest the hull stays at the water; the wind plays.
     [Fact]
     public void SprayStartsOnLandingAndTheRiderFallsOffWhenTold()
     {
-        Run("load Level1", "wait 4");
+        Run("load Level1", "wait 4", "wait 1");
         Transform boat = DW_BoatController.GetSingle().transform;
         BoatJumSprayWater spray = Find<BoatJumSprayWater>("Spray");
-        Run("wait 0.2");
+        Assert.Equal(-0.1f, boat.position.y, 2);
         Assert.False(spray.waterSpray[0].isPlaying);
-        boat.position = new Vector3(0, 1, 0);
-        Run("wait 0.1");
-        boat.position = Vector3.zero;
-        Run("wait 0.1");
+        Assert.True(Find<WindControl>("Wind").windParticleSystem[0].isPlaying);
+        Run("press UpArrow", "press RightArrow", "wait 0.1", "release RightArrow", "wait 3.8", "press LeftArrow", "wait 0.1", "release LeftArrow", "wait 1.8");
+        Assert.True(boat.position.y > 1);
+        Assert.Contains("waterSpray", Output("wait 0.8"));
         Assert.True(spray.waterSpray[1].isPlaying);
         Run("wait 0.6");
         Assert.False(spray.waterSpray[1].isPlaying);
-        boat.position = new Vector3(0, -1, 0);
-        Run("wait 0.1");
-        Assert.Equal(-0.1f, boat.position.y, 3);
+        Assert.Equal(-0.1f, boat.position.y, 1);
 
         RagDollControl doll = Find<RagDollControl>("Rider");
         Assert.False(doll.dollGirl.gameObject.activeSelf);

@@ -78,7 +78,7 @@ public class FreeModeTests : GameTest
         Run("wait 2", "press UpArrow", "wait 1");
         Assert.True(Shown("FreeModeWinMenuRoot"));
         Assert.Equal(new[] { "x 0", "0", "+5s", "35s" }, new[] { "circleCountText", "circleTotalScoreValueText", "nextRoundIncreaseSecondValue", "nextRoundTotalSecondValue" }.Select(Text));
-        Assert.Equal(Vector3.zero, Boat.transform.position);
+        Assert.Equal(new Vector3(0, -0.1f, 0), Boat.transform.position);
 
         Run("click Continue", "wait 1");
         Assert.False(Shown("FreeModeWinMenuRoot"));
@@ -86,7 +86,7 @@ public class FreeModeTests : GameTest
         Assert.Equal(35, Ctrl.gameTime);
         Run("wait 4");
         Assert.True(Ctrl.gameTime < 35);
-        Assert.Equal(Vector3.zero, Boat.transform.position);
+        Assert.Equal(new Vector3(0, -0.1f, 0), Boat.transform.position);
     }
 
     [Fact]

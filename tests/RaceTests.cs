@@ -189,7 +189,7 @@ public class RaceTests : GameTest
         Assert.False(Shown("Message2") || Shown("Message3") || Ctrl.ispause);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(32, Ctrl.gameTime);
-        Assert.Equal(Vector3.zero, Boat.transform.position);
+        Assert.Equal(new Vector3(0, -0.1f, 0), Boat.transform.position);
 
         Run("click Next1");
         Assert.True(Shown("Message2"));

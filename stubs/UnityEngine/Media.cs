@@ -38,7 +38,14 @@ namespace UnityEngine
     {
         public float emissionRate = 10;
         public float startSpeed = 5;
-        public bool isPlaying;
+        public bool playOnAwake = true;
+        bool? playing;
+
+        // Playing from its start when its scene leaves Play On Awake on, until it is stopped.
+        public bool isPlaying
+        {
+            get { return playing ?? playOnAwake; }
+        }
 
         public bool isStopped
         {
@@ -47,12 +54,12 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            playing = false;
         }
     }
 

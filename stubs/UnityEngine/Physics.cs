@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: plain physics. Bodies move by their velocity and forces at each fixed step, with no gravity;
+// Stand-in for the Unity engine: plain physics. Bodies move by their velocity, forces and gravity at each fixed step;
 // box and sphere colliders overlap by their shapes in world space and send trigger and collision messages; lines and rays test them.
 using System;
 using System.Collections.Generic;
@@ -15,6 +15,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
+        public bool useGravity = true;
         internal Vector3 force;
 
         // A force on a body of mass 1.
@@ -245,6 +246,7 @@ namespace UnityEngine
 
     public static class Physics
     {
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
@@ -277,7 +279,7 @@ namespace UnityEngine
             {
                 if (!body.isKinematic)
                 {
-                    body.velocity += body.force * dt;
+                    body.velocity += (body.useGravity ? body.force + gravity : body.force) * dt;
                     body.transform.position += body.velocity * dt;
                 }
                 body.force = Vector3.zero;

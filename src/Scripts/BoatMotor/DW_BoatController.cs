@@ -64,7 +64,7 @@ public class DW_BoatController : MonoBehaviour {
             speed = Mathf.MoveTowards(speed, 0, waterDrag * Time.deltaTime);
         }
         speed = Mathf.Max(speed, -maxRigidbodyVelocity * reverseVelocityRatio);
-        boatRigidbody.velocity = transform.forward * speed;
+        boatRigidbody.velocity = transform.forward * speed + Vector3.up * boatRigidbody.velocity.y;
     }
 
     void OnCollisionEnter(Collision collision)
