@@ -169,9 +169,11 @@ public static class Level
         manager.circlePrefab = (GameObject)Resources.Load("FreeModeCircle");
         manager.flyItemPrefab = (GameObject)Resources.Load("FreeModeFlyItem");
         manager.minPositionDistance = 10;
+        // Makers every 30 m, ahead as far as the fastest boat (22 m/s) goes in the longest round (50 s) while each maker
+        // on its way adds a second: 22 × 50 / (1 - 22 × 1 / 30) = 4125 m.
         for (int x = -2; x <= 2; x++)
         {
-            for (int z = 1; z <= 8; z++)
+            for (int z = 1; z <= 140; z++)
             {
                 bool flyItem = (x + z) % 4 == 0;
                 Component maker = flyItem ? (Component)Add<FlyItemFreemodeMaker>("FlyItemFreemodeMaker", manager) : Add<CircleTriggerMaker>("CircleTriggerMaker", manager);

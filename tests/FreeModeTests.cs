@@ -53,8 +53,8 @@ public class FreeModeTests : GameTest
         Assert.Equal(score + 100, Ctrl.circleTotalScore);
         Assert.Equal("Score " + (score + 100), Text("Score"));
         Assert.Equal("+100", Text("CircleAward"));
-        Assert.Equal("+3S", TimeIncrease.GetInstance().textItem.text);
-        Assert.Equal(time + 2, Ctrl.gameTime, 1);
+        Assert.Equal("+1S", TimeIncrease.GetInstance().textItem.text);
+        Assert.Equal(time, Ctrl.gameTime, 1);
         Assert.True(Shown("CircleAward"));
         CircleControl crossed = Object.FindObjectsOfType<CircleControl>().Single(c => c.hasCrossTrigger);
         Run("wait 2");
@@ -64,7 +64,7 @@ public class FreeModeTests : GameTest
         time = Ctrl.gameTime;
         score = Ctrl.circleTotalScore;
         Run("wait 1.2");
-        Assert.Equal(time + 1.8f, Ctrl.gameTime, 1);
+        Assert.Equal(time - 0.2f, Ctrl.gameTime, 1);
         Assert.Equal(score, Ctrl.circleTotalScore);
         Assert.Equal(100 * Ctrl.crossCircleCount, score);
     }
@@ -101,9 +101,10 @@ public class FreeModeTests : GameTest
 
         Run("click Continue");
         Chances(1, 1);
-        Run("wait 4", "press UpArrow", "wait 60");
+        Run("wait 4", "press UpArrow", "wait 90");
+        // Circles keep coming to the end of the round: more than the first 240 m of the sea could hold.
         int score = Ctrl.circleTotalScore;
-        Assert.InRange(score, 100, 4900);
+        Assert.InRange(score, 1000, 4900);
         Assert.True(Shown("Submit") && Find<Button>("Submit").enabled);
         Run("click Submit");
         Assert.True(Shown("SubmitMenu"));

@@ -42,7 +42,7 @@ namespace UnityEngine
             get
             {
                 Transform parent = transform.parent;
-                return active && (parent == null || parent.gameObject.activeInHierarchy);
+                return active && ((object)parent == null || parent.gameObject.activeInHierarchy);
             }
         }
 

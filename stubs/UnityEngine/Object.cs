@@ -119,7 +119,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> found = new List<Object>();
-            foreach (GameObject go in Player.world.ToArray())
+            foreach (GameObject go in Player.world)
             {
                 if (!go.destroyed && go.activeInHierarchy)
                 {

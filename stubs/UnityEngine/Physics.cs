@@ -55,6 +55,13 @@ namespace UnityEngine
             extents = Vector3.zero;
         }
 
+        // The world centre and the radius of a sphere around the collider, for an object at that world pose.
+        internal virtual float Bound(Vector3 position, Quaternion rotation, Vector3 scale, out Vector3 worldCenter)
+        {
+            worldCenter = position;
+            return 0;
+        }
+
         internal bool Overlaps(Collider other)
         {
             SphereCollider sphere = this as SphereCollider ?? other as SphereCollider;
@@ -155,6 +162,12 @@ namespace UnityEngine
             extents = new Vector3(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), Mathf.Abs(size.z * scale.z)) * 0.5f;
         }
 
+        internal override float Bound(Vector3 position, Quaternion rotation, Vector3 scale, out Vector3 worldCenter)
+        {
+            worldCenter = position + rotation * Vector3.Scale(scale, center);
+            return Vector3.Scale(scale, size).magnitude * 0.5f;
+        }
+
         internal override Vector3 Closest(Vector3 p)
         {
             Vector3 c, e;
@@ -184,6 +197,12 @@ namespace UnityEngine
                 Vector3 s = transform.lossyScale;
                 return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
             }
+        }
+
+        internal override float Bound(Vector3 position, Quaternion rotation, Vector3 scale, out Vector3 worldCenter)
+        {
+            worldCenter = position + rotation * Vector3.Scale(scale, center);
+            return radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
         }
 
         internal override Vector3 Closest(Vector3 p)
@@ -284,18 +303,28 @@ namespace UnityEngine
                 }
                 body.force = Vector3.zero;
             }
-            List<Collider> colliders = Object.FindObjectsOfType<Collider>().ToList();
-            colliders.RemoveAll(c => !c.enabled);
+            List<Collider> colliders = new List<Collider>();
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            List<Vector3> centers = new List<Vector3>();
+            List<float> reach = new List<float>();
+            foreach (GameObject go in Player.world)
+            {
+                if ((object)go.transform.parent == null)
+                {
+                    Gather(go.transform, Vector3.zero, Quaternion.identity, Vector3.one, null, colliders, bodies, centers, reach);
+                }
+            }
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
+            // Only pairs with a body can meet, and only when their bounding spheres do: each body's colliders against the rest,
+            // a pair kept in the list's order.
             for (int i = 0; i < colliders.Count; i++)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                for (int j = 0; (object)bodies[i] != null && j < colliders.Count; j++)
                 {
-                    Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((ra != null || rb != null) && ra != rb && a.Overlaps(b))
+                    if ((j > i || (object)bodies[j] == null) && (object)bodies[j] != bodies[i]
+                        && (centers[i] - centers[j]).magnitude <= reach[i] + reach[j] && colliders[i].Overlaps(colliders[j]))
                     {
-                        now.Add(Tuple.Create(a, b));
+                        now.Add(j < i ? Tuple.Create(colliders[j], colliders[i]) : Tuple.Create(colliders[i], colliders[j]));
                     }
                 }
             }
@@ -315,6 +344,41 @@ namespace UnityEngine
             }
             touching.Clear();
             touching.UnionWith(now);
+        }
+
+        // One walk down the active hierarchy, carrying each object's world pose: the enabled colliders, the body each moves with
+        // and the centre and radius of a sphere around each.
+        static void Gather(Transform t, Vector3 position, Quaternion rotation, Vector3 scale, Rigidbody body,
+            List<Collider> colliders, List<Rigidbody> bodies, List<Vector3> centers, List<float> reach)
+        {
+            GameObject go = t.gameObject;
+            if (go.destroyed || !go.activeSelf)
+            {
+                return;
+            }
+            position += rotation * Vector3.Scale(scale, t.m_LocalPosition);
+            rotation = rotation * t.m_LocalRotation;
+            scale = Vector3.Scale(scale, t.m_LocalScale);
+            foreach (Component c in go.components)
+            {
+                body = c is Rigidbody && !c.destroyed ? (Rigidbody)c : body;
+            }
+            foreach (Component c in go.components)
+            {
+                Collider collider = c as Collider;
+                if (collider != null && !c.destroyed && collider.enabled)
+                {
+                    Vector3 center;
+                    reach.Add(collider.Bound(position, rotation, scale, out center));
+                    centers.Add(center);
+                    colliders.Add(collider);
+                    bodies.Add(body);
+                }
+            }
+            foreach (Transform child in t.children)
+            {
+                Gather(child, position, rotation, scale, body, colliders, bodies, centers, reach);
+            }
         }
 
         static bool Present(Collider c)

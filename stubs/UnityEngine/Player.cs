@@ -164,10 +164,10 @@ namespace UnityEngine
         {
             foreach (GameObject go in world.ToArray())
             {
-                foreach (Component c in go.components.ToArray())
+                for (int i = 0; i < go.components.Count; i++)
                 {
-                    MonoBehaviour script = c as MonoBehaviour;
-                    if (script != null && script.started && script.onEnabled && !script.destroyed)
+                    MonoBehaviour script = go.components[i] as MonoBehaviour;
+                    if ((object)script != null && script.started && script.onEnabled && !script.destroyed)
                     {
                         Send(script, message);
                     }
@@ -186,10 +186,10 @@ namespace UnityEngine
                 Array.Reverse(objects);
                 foreach (GameObject go in objects)
                 {
-                    foreach (Component c in go.components.ToArray())
+                    for (int i = 0; i < go.components.Count; i++)
                     {
-                        MonoBehaviour script = c as MonoBehaviour;
-                        if (script != null && !script.started && script.onEnabled && !script.destroyed)
+                        MonoBehaviour script = go.components[i] as MonoBehaviour;
+                        if ((object)script != null && !script.started && script.onEnabled && !script.destroyed)
                         {
                             script.started = true;
                             any = true;

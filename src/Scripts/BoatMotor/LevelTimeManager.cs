@@ -22,7 +22,7 @@ public class LevelTimeManager : MonoBehaviour {
     public int circleSingleScore = 100;
     public List<float> roundTimes = new List<float> { 30, 35, 40, 45, 50 };
     public int currentFreeModeRoundIndex = 0;
-    public float flyitemGainTimeCount = 3;
+    public float flyitemGainTimeCount = 1;
     public int flyItemFirstTriggerAwardCoinCount = 50;
     public int targetShowCircleCount = 3;
     public int targetShowFlyItemCount = 2;
