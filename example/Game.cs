@@ -100,6 +100,9 @@ public static class Game
                 case "menu":
                     Menu(argument, string.Join(" ", words, 2, words.Length - 2));
                     break;
+                case "type":
+                    Type(argument, string.Join(" ", words, 2, words.Length - 2));
+                    break;
                 case "load":
                     Load(argument);
                     break;
@@ -110,7 +113,7 @@ public static class Game
                     Application.Quit();
                     return false;
                 default:
-                    Console.WriteLine("unknown command " + command + " (wait, press, release, click, drag, menu, load, show, quit)");
+                    Console.WriteLine("unknown command " + command + " (wait, press, release, click, drag, menu, type, load, show, quit)");
                     break;
             }
         }
@@ -202,7 +205,34 @@ public static class Game
                 throw new CommandException(name + " is covered by " + cover.name);
             }
         }
+        // An open dialog's full-screen backdrop covers every button outside the dialog: the tap lands on the backdrop.
+        foreach (Dialog dialog in UnityEngine.Object.FindObjectsOfType<Dialog>())
+        {
+            if (Visible(dialog.backdropButton.gameObject) && go.GetComponentInParent<Dialog>() != dialog)
+            {
+                Console.WriteLine(name + " is covered by " + dialog.backdropButton.name);
+                go = dialog.backdropButton.gameObject;
+                clickable = dialog.backdropButton;
+            }
+        }
         clickable.OnPointerClick(new PointerEventData { position = ScreenPoint(go) });
+        Frames(1);
+    }
+
+    // Text typed into an input field on screen, in place of what it held.
+    static void Type(string name, string text)
+    {
+        GameObject go = Target(name);
+        InputField field = go.GetComponent<InputField>();
+        if (field == null)
+        {
+            throw new CommandException(name + " is not an input field");
+        }
+        if (!Visible(go))
+        {
+            throw new CommandException(name + " is not on screen");
+        }
+        field.text = text;
         Frames(1);
     }
 

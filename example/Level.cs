@@ -306,7 +306,7 @@ public static class Level
         SubmitMenu submitMenu = Add<SubmitMenu>("SubmitMenu", roundOver.root);
         submitMenu.highScore = roundOver.winHighScore;
         submitMenu.freeModeWinMenu = roundOver;
-        submitMenu.playerNameText = Add<Text>("PlayerName", submitMenu);
+        submitMenu.playerNameInput = Add<InputField>("PlayerName", submitMenu);
         Button("SubmitOk", submitMenu, submitMenu, "OnSubmit");
         submitMenu.gameObject.SetActive(false);
         roundOver.submitMenu = submitMenu;

@@ -1,7 +1,9 @@
-// What `show` prints: the objects with their active state, texts, images and buttons, and the public fields of scripts.
+// What `show` prints: the objects with their active state, texts, images and buttons, and the public fields of scripts;
+// for one object, also the local position and turn of it and its children.
 using System;
 using System.Collections;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -47,6 +49,14 @@ public static class Show
         {
             text.Append(" (hidden)");
         }
+        if (!visibleOnly)
+        {
+            text.Append(" at ").Append(t.localPosition);
+            if (t.localEulerAngles != Vector3.zero)
+            {
+                text.Append(" turned ").Append(t.localEulerAngles);
+            }
+        }
         foreach (Component c in t.GetComponents<Component>())
         {
             string shown = visibleOnly && c is MonoBehaviour && c.GetType().Assembly != typeof(MonoBehaviour).Assembly ? null : Describe(c);
@@ -77,6 +87,10 @@ public static class Show
         if (c is Text)
         {
             return "text \"" + ((Text)c).text + "\"" + Colour(((Text)c).color);
+        }
+        if (c is InputField)
+        {
+            return "input \"" + ((InputField)c).text + "\"";
         }
         if (c is Image)
         {
@@ -171,6 +185,12 @@ public static class Show
                 list.Append(Value(item));
             }
             return list.Append("]").ToString();
+        }
+        // A plain serializable class (a track section, a camera view, a record) by its public fields.
+        Type type = value.GetType();
+        if (type.IsClass && type.IsSerializable)
+        {
+            return "{" + string.Join(", ", type.GetFields(BindingFlags.Instance | BindingFlags.Public).Select(f => f.Name + " = " + Value(f.GetValue(value)))) + "}";
         }
         return Convert.ToString(value, CultureInfo.InvariantCulture);
     }

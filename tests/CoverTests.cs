@@ -92,7 +92,8 @@ public class CoverTests : GameTest
         Assert.False(dialog.gameObject.activeSelf);
 
         Dialog.ShowDialog("Sure?", b => answer = "yes", null, null, b => answer = "closed");
-        Run("wait 0.5", "click Backdrop", "wait 0.1");
+        Assert.Contains("Play is covered by Backdrop", Output("wait 0.5", "click Play", "wait 0.1"));
+        Assert.Equal("gamecover", Application.loadedLevelName);
         Assert.True(dialog.messageRoot.localScale.x < 1);
         Run("wait 0.3");
         Assert.Equal(Vector3.one, dialog.messageRoot.localScale);

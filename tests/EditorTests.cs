@@ -25,6 +25,8 @@ public class EditorTests : GameTest
         BuoyGroupPainter last = Find<BuoyGroupPainter>("0003BuoyGroupStraight30");
         Near(cornerEnd.position, last.transform.position);
         Assert.Equal(90, last.transform.eulerAngles.y, 1);
+        Assert.Contains("0003BuoyGroupStraight30 at (10.0, 0.0, 40.0) turned", Output("show 0003BuoyGroupStraight30"));
+        Assert.Contains("{sectionType = Corner90, direction = 1, sectionLength = 0, sectionPainter = 0002BuoyGroupCorner90}", Output("show BuoyMaker"));
 
         last.transform.position = new Vector3(40, 0, 52);
         last.transform.rotation = Quaternion.Euler(0, 250, 0);

@@ -109,12 +109,13 @@ public class FreeModeTests : GameTest
         Run("click Submit");
         Assert.True(Shown("SubmitMenu"));
         Assert.False(Find<Button>("Submit").enabled);
-        Assert.Equal("Ann", Text("PlayerName"));
-        Run("click SubmitOk", "wait 2");
+        Assert.Equal("Ann", Find<InputField>("PlayerName").text);
+        Run("type PlayerName Ann Lee", "click SubmitOk", "wait 2");
         Assert.False(Shown("SubmitMenu") || Shown("Submit"));
-        Assert.Equal(new[] { "Bob|5000", "Ann|" + score, "Cy|10" }, Enumerable.Range(0, 3).Select(i => PlayerPrefs.GetString("HighScore" + i)));
+        Assert.Equal(new[] { "Bob|5000", "Ann Lee|" + score, "Cy|10" }, Enumerable.Range(0, 3).Select(i => PlayerPrefs.GetString("HighScore" + i)));
+        Assert.Equal("Ann Lee", PlayerPrefs.GetString("DefaultPlayerName"));
         HighScore board = Find<HighScore>("RoundHighScore");
-        Assert.Equal("Ann", board.specialItem.rankNameTextMesh.text);
+        Assert.Equal("Ann Lee", board.specialItem.rankNameTextMesh.text);
         Assert.Equal(board.items[1].transform.localPosition.y + 60, board.specialItem.transform.localPosition.y, 1);
         Assert.Equal(Vector3.one, board.specialItem.transform.localScale);
 
@@ -125,6 +126,15 @@ public class FreeModeTests : GameTest
         Run("release UpArrow", "click Continue", "wait 50");
         Assert.True(Shown("FreeModeWinMenuRoot"));
         Assert.False(Shown("Submit"));
+    }
+
+    [Fact]
+    public void AnEmptyNameGoesOnTheBoardAsTheDefaultOne()
+    {
+        Run("load Level100", "wait 4");
+        Ctrl.circleTotalScore = 500;
+        Run("wait 34", "click Submit", "type PlayerName", "click SubmitOk", "wait 2");
+        Assert.Equal("Player|500", PlayerPrefs.GetString("HighScore0"));
     }
 
     [Fact]

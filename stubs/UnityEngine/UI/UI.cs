@@ -14,6 +14,12 @@ namespace UnityEngine.UI
         }
     }
 
+    [RequireComponent(typeof(RectTransform))]
+    public class InputField : MonoBehaviour
+    {
+        public string text = string.Empty;
+    }
+
     public class Image : Graphic
     {
         public Sprite sprite;

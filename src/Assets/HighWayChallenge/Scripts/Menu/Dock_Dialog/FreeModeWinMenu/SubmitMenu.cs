@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Takes the player's name for a new high score and hands the record to the high-score board.
+// Takes the player's name, typed into its field, for a new high score and hands the record to the high-score board.
 public class SubmitMenu : MonoBehaviour
 {
-    public Text playerNameText;
+    public InputField playerNameInput;
     public string defaultPlayerName = "Player";
     public HighScore highScore;
     public FreeModeWinMenu freeModeWinMenu;
@@ -13,13 +13,13 @@ public class SubmitMenu : MonoBehaviour
     public void Show(int targetRecordIndex)
     {
         newRecordIndex = targetRecordIndex;
-        playerNameText.text = PlayerPrefs.GetString(PlayPrefKeys.defaultPlayerName, defaultPlayerName);
+        playerNameInput.text = PlayerPrefs.GetString(PlayPrefKeys.defaultPlayerName, defaultPlayerName);
         gameObject.SetActive(true);
     }
 
     public void OnSubmit()
     {
-        string playerName = playerNameText.text.Trim();
+        string playerName = playerNameInput.text.Trim();
         if (playerName.Length == 0)
         {
             playerName = defaultPlayerName;
