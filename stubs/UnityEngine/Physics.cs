@@ -2,7 +2,6 @@
 // box and sphere colliders overlap by their shapes in world space and send trigger and collision messages; lines and rays test them.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
