@@ -94,6 +94,11 @@ public class EditorTests : GameTest
         maker.GetPositionAndRotationByLengthPositionPercent(10 / maker.totalPathlen, out place, out heading);
         Near(new Vector3(0, 0, 20), place);
         Assert.Equal(180, heading.eulerAngles.y, 1);
+        // A refreshing lookup measures the track anew: the corner opened to 90° puts the middle of the track on its middle point.
+        corner.degree = 90;
+        Run("menu 0002BuoyGroupCorner90 ResetBuoyCorner");
+        maker.GetPositionAndRotationByLengthPositionPercent(0.5f, out place, out heading, true);
+        Near(arc[2].Position, place);
 
         BuoyGroupPathCaculator angles = Find<BuoyGroupPathCaculator>("BuoyGroupPathCaculator");
         Assert.Equal(-90, angles.GetDegreeAngle(new BuoySection { sectionType = BuoySectionType.Corner90, direction = -1 }));

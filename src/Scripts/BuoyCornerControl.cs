@@ -32,7 +32,7 @@ public class BuoyCornerControl : MonoBehaviour {
 
         for(int i=0;i<targetCurvySpline.ControlPointCount;i++)
         {
-            rotationRoot.localRotation = Quaternion.Euler(Vector3.up * degree/(targetCurvySpline.ControlPointCount -1) * i);
+            rotationRoot.localRotation = Quaternion.Euler(Vector3.up * degree/Mathf.Max(targetCurvySpline.ControlPointCount -1, 1) * i);
             targetCurvySpline.ControlPoints[i].transform.position = pointTargetTransform.position;
             targetCurvySpline.ControlPoints[i].transform.rotation = pointTargetTransform.rotation;
         }

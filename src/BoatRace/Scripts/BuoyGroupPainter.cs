@@ -65,8 +65,8 @@ public class BuoyGroupPainter : MonoBehaviour {
 				f1 = tempf2;
 			}
 
-			tempf = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preBuoyGroupPainter.BuoyGroup.startCubeTransform.position);
-			tempf2 = Vector3.Distance (currentBuoyGroup.endCubeTransform.position, preBuoyGroupPainter.BuoyGroup.startCubeTransform.position);
+			tempf = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preTargetTransform.position);
+			tempf2 = Vector3.Distance (currentBuoyGroup.endCubeTransform.position, preTargetTransform.position);
 			if((f1 <= tempf && f1 <= tempf2) || tempf <= tempf2){
 				currentTargetTransform = currentBuoyGroup.startCubeTransform;
 				if(preTargetTransform == preBuoyGroupPainter.BuoyGroup.startCubeTransform){
@@ -157,7 +157,7 @@ public class BuoyGroupPainter : MonoBehaviour {
 		SnapPosition(true);
 	}
 	public void SnapPosition(bool checkPoint){
-		if(CheckSnapPoints(checkPoint) || !checkPoint){
+		if(CheckSnapPoints(checkPoint)){
 			transform.position += preTargetTransform.position - currentTargetTransform.position;
 		}
 	}
@@ -189,7 +189,7 @@ public class BuoyGroupPainter : MonoBehaviour {
 		SnapRotation(false);
 	}
 	public void SnapRotation(bool checkPoint){
-		if(CheckSnapPoints(checkPoint) || !checkPoint){
+		if(CheckSnapPoints(checkPoint)){
 			preTargetRotation = preTargetTransform.rotation.eulerAngles;
 			currentTargetRotation = currentTargetTransform.rotation.eulerAngles;
 			if(snapRotationDirection == preBuoyGroupPainter.snapRotationDirection){

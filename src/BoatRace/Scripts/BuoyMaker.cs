@@ -88,9 +88,11 @@ public class BuoyMaker : MonoBehaviour
         if (refreshPathMaker)
         {
             GetPathMakers();
+            totalPathlen = 0;
             foreach (BuoyPathMaker tempPathMarker in buoyPathMakers)
             {
                 tempPathMarker.RefreshImmediately();
+                totalPathlen += tempPathMarker.middleCurvySplineLength;
             }
         }
         targetPosition = Vector3.zero;

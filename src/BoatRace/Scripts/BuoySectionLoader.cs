@@ -55,9 +55,9 @@ public class BuoySection
     {
         return Length;
     }
-    public string ToString()
+    public override string ToString()
     {
-        return "Type :" + sectionType + "  Direction :" + direction + "  Length :" + Length + "  Name :" + sectionPainter.name;
+        return "Type :" + sectionType + "  Direction :" + direction + "  Length :" + Length + "  Name :" + (sectionPainter != null ? sectionPainter.name : "");
     }
 }
 

@@ -19,7 +19,7 @@ public class AnimatorIKControl : MonoBehaviour {
         Renderer tran;
         for (int i = 0; i < ikControls.Length;i++ )
         {
-            tran = ikControls[i].targetTransform.GetComponent<Renderer>();
+            tran = ikControls[i].targetTransform != null ? ikControls[i].targetTransform.GetComponent<Renderer>() : null;
             if(tran!=null)
             {
                 tran.enabled = false;
