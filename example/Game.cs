@@ -98,10 +98,10 @@ public static class Game
                     Drag(argument, float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
                     break;
                 case "menu":
-                    Menu(argument, string.Join(" ", words, 2, words.Length - 2));
+                    Menu(argument, string.Join(" ", words.Skip(2)));
                     break;
                 case "type":
-                    Type(argument, string.Join(" ", words, 2, words.Length - 2));
+                    Type(argument, string.Join(" ", words.Skip(2)));
                     break;
                 case "load":
                     Load(argument);

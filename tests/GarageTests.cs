@@ -19,7 +19,13 @@ public class GarageTests : GameTest
         Assert.Equal(Color.gray, Find<Image>("Previous").color);
         Assert.Equal(0.5f, Find<Image>("SpeedBar").fillAmount, 3);
 
-        Run("click Next", "wait 1", "click Next", "wait 1", "click Next");
+        // A boat's wave trail stops at its place and plays again at its own rate while the boat slides in.
+        CarSelectItem sliding = Find<CarSelectItem>("GarageBoat1");
+        sliding.waveMaxDistance = 0.05f;
+        Assert.False(sliding.waterWaveTrail.isPlaying);
+        Run("click Next", "wait 0.1");
+        Assert.True(sliding.waterWaveTrail.isPlaying && sliding.waterWaveTrail.emissionRate > 0);
+        Run("wait 0.9", "click Next", "wait 1", "click Next");
         Assert.Equal(2, Main.GetSingle().nowBoatIndex);
         Assert.False(Find<Button>("Next").enabled);
         Assert.True(Find<Button>("Previous").enabled);

@@ -81,6 +81,16 @@ public class RaceTests : GameTest
         Run("release UpArrow", "wait 19");
         Assert.True(Ctrl.gameTime < 5 && Find<TimeInfo>("Time").timeClickSound.isPlaying);
         Assert.Equal(Color.white, Find<Text>("TimeText").color);
+        // A clock of image digits alone, with no text: the digits show the time and the warning stops.
+        TimeInfo clock = Find<TimeInfo>("Time");
+        clock.TimetextAll = null;
+        clock.timeLeftHead = clock.timeLeftTail = "";
+        clock.numberFont = Prefabs.Load<ImageNumberFontData>("NumberFont");
+        clock.Timetext = Enumerable.Range(0, 5).Select(i => Build.Add<Image>("Digit" + i, clock)).ToArray();
+        clock.FreshTime(4.5f);
+        Assert.Equal(new[] { "Number0", "Number4", "Dot", "Number5", "Number0" }, clock.Timetext.Reverse().Select(d => d.sprite.name));
+        clock.PlayWarningTime(false);
+        Assert.False(clock.timeClickSound.isPlaying);
         Assert.Equal(0, Ctrl.flyItemTriggerCount);
 
         Run("load Level1", "wait 4", "press UpArrow", "press RightArrow", "wait 0.07", "release RightArrow", "wait 5");

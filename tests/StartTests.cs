@@ -17,5 +17,6 @@ public class StartTests : GameTest
         Application.Quit();
         Game.Start();
         Assert.Equal("600", Find<Text>("coinText").text);
+        Assert.Equal("no object named \nno object named \n", Output("menu", "type"));
     }
 }

@@ -34,7 +34,7 @@ public class ImageSpriteSearch : MonoBehaviour
         List<Image> imageList = GetImageList();
         for (int i = 0; i < imageList.Count; i++)
         {
-            if (imageList[i].sprite == searchTargetSprite || imageList[i].sprite == null || imageList[i].sprite.name == searchName)
+            if (imageList[i].sprite != null && (imageList[i].sprite == searchTargetSprite || imageList[i].sprite.name == searchName))
             {
                 resultImages.Add(imageList[i]);
             }

@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
     public enum RotateMode
     {
-        Fast
+        FastBeyond360
     }
 
     public static class ShortcutExtensions
@@ -85,15 +85,12 @@ namespace DG.Tweening
         }
     }
 
-    // Fast: the shortest turn to the end rotation (its quaternion taken on the start's side, so a full turn ends equal to the start).
+    // FastBeyond360: the angles go from the start's to the end values, so a full turn spins once.
     internal sealed class RotateTweener : Tweener
     {
         readonly Transform transform;
         readonly Vector3 endValue;
-        Quaternion startRotation;
-        Quaternion endRotation;
-        Vector3 axis = Vector3.up;
-        float angle;
+        Vector3 startAngles;
 
         internal RotateTweener(Transform target, float duration, Vector3 endValue) : base(target, duration)
         {
@@ -103,25 +100,12 @@ namespace DG.Tweening
 
         internal override void Begin()
         {
-            startRotation = transform.rotation;
-            endRotation = Quaternion.Euler(endValue);
-            if (Quaternion.Dot(startRotation, endRotation) < 0)
-            {
-                endRotation = new Quaternion(-endRotation.x, -endRotation.y, -endRotation.z, -endRotation.w);
-            }
-            Quaternion turn = Quaternion.Inverse(startRotation) * endRotation;
-            Vector3 v = new Vector3(turn.x, turn.y, turn.z);
-            float sin = v.magnitude;
-            if (sin > 1e-6f)
-            {
-                axis = v / sin;
-                angle = 2 * Mathf.Atan2(sin, turn.w) * Mathf.Rad2Deg;
-            }
+            startAngles = transform.eulerAngles;
         }
 
         internal override void Apply(float t)
         {
-            transform.rotation = t == 1 ? endRotation : startRotation * Quaternion.AngleAxis(angle * t, axis);
+            transform.rotation = Quaternion.Euler(startAngles + (endValue - startAngles) * t);
         }
     }
 

@@ -51,19 +51,9 @@ public class LevelListMaker : MonoBehaviour {
             
             list.Add(levelItem);
 
-            level ++;
-            if (number <= level)
-            {
-                FreashPosition();
-
-                Destroy(copyLevel);
-                Destroy(pagebg);
-                return list;
-            }
-
             if(pagebg)
             {
-                if((kk+1)/ (tileX* tileY)==pageLevel)
+                if(kk/ (tileX* tileY)==pageLevel)
                 {
                     GameObject pageBgCopy = GameObject.Instantiate(pagebg) as GameObject;
                     pageBgCopy.transform.parent = pagebg.transform.parent;
@@ -82,6 +72,16 @@ public class LevelListMaker : MonoBehaviour {
 
                     pageLevel++;
                 }
+            }
+
+            level ++;
+            if (number <= level)
+            {
+                FreashPosition();
+
+                Destroy(copyLevel);
+                Destroy(pagebg);
+                return list;
             }
         }
 

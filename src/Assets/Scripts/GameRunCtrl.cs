@@ -345,7 +345,7 @@ public class GameRunCtrl : MonoBehaviour {
 			ship.ctrldir=0;
 		}
 
-		if (!getReady.inGetReady && ship.GetComponent<Rigidbody> ().isKinematic) 
+		if (!getReady.inGetReady && !isWinning && !isLosing && ship.GetComponent<Rigidbody> ().isKinematic) 
 		{
 			ship.GetComponent<Rigidbody> ().isKinematic = false;
 		}

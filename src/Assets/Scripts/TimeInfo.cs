@@ -50,6 +50,7 @@ public class TimeInfo : MonoBehaviour {
     {
         currentTime = time;
 
+        time = (float)System.Math.Round(time, secondDarkNumLength, System.MidpointRounding.AwayFromZero);
         timeStr = timeLeftHead + ((int)time).ToString("D2") + (time - (int)time).ToString("f" + secondDarkNumLength.ToString()).Substring(1) + timeLeftTail;
 
         if (oldTimeStr == timeStr)
@@ -59,7 +60,10 @@ public class TimeInfo : MonoBehaviour {
 
         timeSubStr = timeStr;
 
-        TimetextAll.text = timeStr;
+        if (TimetextAll != null)
+        {
+            TimetextAll.text = timeStr;
+        }
         if (Timetext.Length < 1)
         {
             if (TimetextAll != null)
@@ -99,7 +103,10 @@ public class TimeInfo : MonoBehaviour {
         if (playFlag && !timeClickSound.isPlaying)
         {
             DG.Tweening.DOTween.Kill(TimetextAll, false);
-            TimetextAll.color = normalColor;
+            if (TimetextAll != null)
+            {
+                TimetextAll.color = normalColor;
+            }
             UITween.ShowTween("Time");
 
             timeClickSound.mute = !Main.GetSingle().isSoundOn;
@@ -110,7 +117,10 @@ public class TimeInfo : MonoBehaviour {
         else if (!playFlag && timeClickSound.isPlaying)
         {
             DG.Tweening.DOTween.Kill(TimetextAll, false);
-            TimetextAll.color = normalColor;
+            if (TimetextAll != null)
+            {
+                TimetextAll.color = normalColor;
+            }
             timeClickSound.Stop();
             Debug.Log("PlayWarningTime " + playFlag);
         }

@@ -299,12 +299,12 @@ public class Loading : MonoBehaviour {
 
 	void FreshSlotRotation()
 	{
+		tempFillSlotLocalRotation.z +=  fillSlotXLocalPositionRotationSpeed * Time.unscaledDeltaTime;
+		tempFillSlotLocalRotation.z = Mathf.Repeat(tempFillSlotLocalRotation.z,(rotationStepUnit * 360));
 		for(int i = 0; i < fillSlotRotation.Length; i++)
 		{
 			if(fillSlotRotation[i] != null)
 			{
-				tempFillSlotLocalRotation.z +=  fillSlotXLocalPositionRotationSpeed * Time.unscaledDeltaTime;
-				tempFillSlotLocalRotation.z = Mathf.Repeat(tempFillSlotLocalRotation.z,(rotationStepUnit * 360));
 				targetFillSlotLocalRotation.z = (int)(tempFillSlotLocalRotation.z / rotationStepUnit ) * rotationStepUnit;
 				fillSlotRotation[i].localRotation = Quaternion.Euler(targetFillSlotLocalRotation);
 			}
@@ -313,12 +313,12 @@ public class Loading : MonoBehaviour {
 
 	void FreshSlotMove()
 	{
+		tempFillSlotLocalMove.x +=  fillSlotmoveXLocalPositionMoveSpeed * Time.unscaledDeltaTime;
+		tempFillSlotLocalMove.x = Mathf.Repeat(tempFillSlotLocalMove.x,120);
 		for(int i = 0; i < fillSlotMove.Length; i++)
 		{
 			if(fillSlotMove[i] != null)
 			{
-				tempFillSlotLocalMove.x +=  fillSlotmoveXLocalPositionMoveSpeed * Time.unscaledDeltaTime;
-				tempFillSlotLocalMove.x = Mathf.Repeat(tempFillSlotLocalMove.x,120);
 				targetFillSlotLocalMove.x = Mathf.Repeat(targetFillSlotLocalMove.x,120);
 				targetFillSlotLocalMove.x = (int)(tempFillSlotLocalMove.x / moveStepUnit ) * moveStepUnit;
 				fillSlotMove[i].localPosition = new Vector3(targetFillSlotLocalMove.x, targetFillSlotLocalMove.y, targetFillSlotLocalMove.z);

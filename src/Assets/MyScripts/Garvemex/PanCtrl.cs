@@ -71,7 +71,7 @@ public class PanCtrl : MonoBehaviour {
             for (int i = 0; i < Input.touchCount; i++)
             {
                 tempTouch = Input.GetTouch(i);
-                if (tempTouch.phase == TouchPhase.Ended && tempTouch.fingerId == fId)
+                if ((tempTouch.phase == TouchPhase.Ended || tempTouch.phase == TouchPhase.Canceled) && tempTouch.fingerId == fId)
                 {
                     isTouch = false;
                     sprite.color = new Color(1, 1, 1, 0.6f);
@@ -96,7 +96,7 @@ public class PanCtrl : MonoBehaviour {
             float cAngle = Mathf.Atan(cPoint.y / cPoint.x);
             float sAngle = Mathf.Atan(sPoint.y / sPoint.x);
 
-            if (cAngle > sAngle)
+            if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0)
             {
                 sign = 1;
             }

@@ -47,7 +47,7 @@ public class ShowFps : MonoBehaviour
 	{
 		//Add current FPS to accumulated (FPS during interval)
 		accum += (1/Time.unscaledDeltaTime);
-		timeleft -= Time.deltaTime;
+		timeleft -= Time.unscaledDeltaTime;
 		frames++;
 
 		//Interval ended - update GUI text and start new interval

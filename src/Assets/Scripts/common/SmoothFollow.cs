@@ -165,8 +165,8 @@ public class SmoothFollow : MonoBehaviour
       }
       else if (ignoreTimeScale)
       {
-        AnchorPoint.localPosition = Vector3.Lerp(AnchorPoint.localPosition, positionOffset + this.crossWallOffset, 10 * Time.deltaTime);
-        AnchorPoint.localRotation = Quaternion.Lerp(AnchorPoint.localRotation, Quaternion.Euler(rotationOffset), 10 * Time.deltaTime);
+        AnchorPoint.localPosition = Vector3.Lerp(AnchorPoint.localPosition, positionOffset + this.crossWallOffset, 10 * Time.unscaledDeltaTime);
+        AnchorPoint.localRotation = Quaternion.Lerp(AnchorPoint.localRotation, Quaternion.Euler(rotationOffset), 10 * Time.unscaledDeltaTime);
       }
       else
       {

@@ -35,7 +35,7 @@ public class HighScoreItem : MonoBehaviour
     public Vector3 zoomOutScale = Vector3.one;
     public Vector3 zoomInScale = Vector3.one * 1.2f;
 
-    public float zoomTweenTime = 0.3f;
+    public float zoomTweenTime = 1;
 
 
 
@@ -94,7 +94,6 @@ public class HighScoreItem : MonoBehaviour
 
         infoRoot.DOKill();
         infoRoot.localScale = zoomOutScale;
-        zoomTweenTime = 1;
         infoRoot.DOScale(zoomInScale, zoomTweenTime).SetUpdate(true).SetLoops(-1, LoopType.Yoyo);
     }
 

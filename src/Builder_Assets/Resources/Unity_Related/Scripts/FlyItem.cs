@@ -22,8 +22,8 @@ public class FlyItem : MonoBehaviour
         targetYatchRigidbody = DW_BoatController.GetSingle().GetComponent<Rigidbody>();
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step
+    void FixedUpdate()
     {
         if (triggerInList.Count > 0)
         {

@@ -64,6 +64,10 @@ public static class ExtensionMethod
     public static string GetTimeTypeString(float secondValue, int numLength = 2, string splitStr = ":", int darkLeng = 0, bool longType = false)
     {
         string returnValue = string.Empty;
+        if (darkLeng > 0)
+        {
+            secondValue = (float)System.Math.Round(secondValue, darkLeng, System.MidpointRounding.AwayFromZero);
+        }
         int totalSec = Mathf.FloorToInt(secondValue);
         int h = (totalSec / 3600);
         int m = ((totalSec % 3600) / 60);

@@ -29,14 +29,14 @@ public class HighScoreRecord
         }
 
         string[] dataString = str.Split('|');
-        if (dataString.Length != 2)
+        if (dataString.Length < 2)
         {
             newRecord.score = -1;
         }
         else
         {
-            newRecord.playerName = dataString[0];
-            newRecord.score = int.Parse(dataString[1]);
+            newRecord.playerName = string.Join("|", dataString, 0, dataString.Length - 1);
+            newRecord.score = int.Parse(dataString[dataString.Length - 1]);
         }
 
         return newRecord;

@@ -178,7 +178,7 @@ public class CircleControl : MonoBehaviour {
 
     public void RotationArch()
     {
-        archTransform.DORotate(archTransform.rotation.eulerAngles + Vector3.up * rotationDegree, rotationTweenTime, RotateMode.Fast);
+        archTransform.DORotate(archTransform.rotation.eulerAngles + Vector3.up * rotationDegree, rotationTweenTime, RotateMode.FastBeyond360);
     }
 
     [ContextMenu("SetNormalCollider")]

@@ -45,10 +45,15 @@ public class CarSelectItem : PropertyAccessor {
 
     public float lerpSpeed = 50f;
     public bool tweeningFlag = true;
+    private float trailStartSpeed, trailEmissionRate, backStartSpeed, backEmissionRate;
 
     void Start()
     {
         mainInstance = Main.GetSingle();
+        trailStartSpeed = waterWaveTrail.startSpeed;
+        trailEmissionRate = waterWaveTrail.emissionRate;
+        backStartSpeed = waterWaveBack.startSpeed;
+        backEmissionRate = waterWaveBack.emissionRate;
     }
 
     public void Init()
@@ -74,11 +79,11 @@ public class CarSelectItem : PropertyAccessor {
     /// <param name="targetPosition">目标位置</param>
     private void LerpToPosition(Vector3 targetPosition)
     {
-        targetPosition.z = transform.localPosition.y;
+        targetPosition.z = transform.localPosition.z;
         currentDistance = targetPosition - transform.localPosition;
         if (Mathf.Abs(currentDistance.x) > waveMaxDistance)
         {
-            CheckExaust(1);
+            CheckExaust(currentDistance.x > 0 ? 1 : -1);
         }
         else
         {
@@ -98,11 +103,15 @@ public class CarSelectItem : PropertyAccessor {
             waterWaveTrail.emissionRate = 0f;
             waterWaveBack.startSpeed = 0f;
             waterWaveBack.emissionRate = 0f;
+            waterWaveTrail.Stop();
+            waterWaveBack.Stop();
         }
         else if (dir > 0)
         {
             if (waterWaveTrail.isStopped)
             {
+                waterWaveTrail.startSpeed = trailStartSpeed;
+                waterWaveTrail.emissionRate = trailEmissionRate;
                 waterWaveTrail.Play();
             }
         }
@@ -110,6 +119,8 @@ public class CarSelectItem : PropertyAccessor {
         {
             if (waterWaveBack.isStopped)
             {
+                waterWaveBack.startSpeed = backStartSpeed;
+                waterWaveBack.emissionRate = backEmissionRate;
                 waterWaveBack.Play();
             }
         }
