@@ -167,7 +167,7 @@ public static class Build
                 {
                     child.GetComponent<AudioSource>().clip = new AudioClip { name = name };
                 }
-                return type == typeof(Transform) || type == typeof(RectTransform) ? child.transform : (object)child.GetComponent(type);
+                return type == typeof(Transform) || type == typeof(RectTransform) ? child.transform : child.GetComponent(type);
             }
         }
         if (type.IsClass && type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly)

@@ -9,7 +9,7 @@ public class CoverTests : GameTest
         return Find<AudioSource>(name).isPlaying;
     }
 
-    // Job: the cover.
+    // The cover.
     [Fact]
     public void TheCoverShowsTheCappedCoinsPlaysTheMusicAndPlayOpensTheGarage()
     {
@@ -25,7 +25,7 @@ public class CoverTests : GameTest
         Assert.Equal("Garage", Application.loadedLevelName);
     }
 
-    // Job: settings.
+    // Settings.
     [Fact]
     public void SettingsSwitchMusicAndSoundAtOnceAndANewRunStartsWithThem()
     {
@@ -54,7 +54,7 @@ public class CoverTests : GameTest
         Assert.True(Main.GetSingle().isSoundOn);
     }
 
-    // Job: sharing and the other cover buttons.
+    // Sharing and the other cover buttons.
     [Fact]
     public void TheLinkButtonsOpenTheirAddressesAndTheLockedHighScoreLeadsToLevelSelect()
     {
@@ -78,7 +78,7 @@ public class CoverTests : GameTest
         Assert.Equal("levelselect", Application.loadedLevelName);
     }
 
-    // Job: dialogs.
+    // Dialogs.
     [Fact]
     public void DialogsAnswerCloseShakeAndWarn()
     {

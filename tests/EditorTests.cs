@@ -16,7 +16,7 @@ public class EditorTests : GameTest
         return Game.Find(name).transform;
     }
 
-    // Job 1: buoy track sections
+    // Buoy track sections
     [Fact]
     public void ASectionSnapsToThePreviousOneAndItsPainterEditsTheTrackList()
     {
@@ -53,7 +53,7 @@ public class EditorTests : GameTest
         Assert.False(Find<BuoyGroupControl>("0002BuoyGroupCorner90").cubeRendes[0].enabled);
     }
 
-    // Job 2: buoy paths
+    // Buoy paths
     [Fact]
     public void SideSplinesFollowTheMiddleAndTheTrackGivesItsLengthTimesAndPlaces()
     {
@@ -106,7 +106,7 @@ public class EditorTests : GameTest
         Assert.Equal(0, angles.GetDegreeAngle(new BuoySection { sectionType = BuoySectionType.Straight30, direction = -1 }));
     }
 
-    // Job 3: scene objects from lists
+    // Scene objects from lists
     [Fact]
     public void ConfiguredPrefabsBecomeObjectsAtStartAndTheMakersSpaceAndNameTheirItems()
     {
@@ -136,7 +136,7 @@ public class EditorTests : GameTest
         Assert.Equal(0, flyItems.flyItemInstance[0].transform.GetSiblingIndex());
     }
 
-    // Job 4: layout helpers
+    // Layout helpers
     [Fact]
     public void LayoutHelpersLayOutCopyAndAnchorObjectsAndTellWhereMakersCanGo()
     {
@@ -165,7 +165,7 @@ public class EditorTests : GameTest
         Assert.Equal(45, dock.eulerAngles.y, 1);
     }
 
-    // Job 5: gathering commands
+    // Gathering commands
     [Fact]
     public void GatheringCommandsCollectNameAndSortChildren()
     {
@@ -221,7 +221,7 @@ public class EditorTests : GameTest
         Assert.Contains(Find<tk2dSprite>("MapSprite"), search.result2dSprite);
     }
 
-    // Job 6: commands run on a running scene
+    // Commands run on a running scene
     [Fact]
     public void TutorialPreviewsShowTheMessagesAndTheLevelReloadsWithTheBoatSaved()
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 public class EffectsTests : GameTest
 {
-    // Job 1: the boat's motion effects.
+    // The boat's motion effects.
     [Fact]
     public void TheRiderBarsPropellerWindAndCounterFollowTheBoat()
     {
@@ -35,7 +35,7 @@ public class EffectsTests : GameTest
         Assert.InRange(counter.useTime, 2.4f, 7);
     }
 
-    // Job 1: the ramp lifts the boat and it sprays on landing; at rest the hull stays at the water; the wind plays.
+    // The ramp lifts the boat and it sprays on landing; at rest the hull stays at the water; the wind plays.
     [Fact]
     public void SprayStartsOnLandingAndTheRiderFallsOffWhenTold()
     {
@@ -64,7 +64,7 @@ public class EffectsTests : GameTest
         Assert.False(doll.actionGirlObject.activeInHierarchy);
     }
 
-    // Job 2: the level's widgets.
+    // The level's widgets.
     [Fact]
     public void TheWheelThrottleButtonToggleAndDockAnswerTheFinger()
     {
@@ -107,7 +107,7 @@ public class EffectsTests : GameTest
         Assert.Equal(0.5f, throttle.powerSlider.value);
     }
 
-    // Job 2: the FPS counter, the garage's scrolling tips and the win menu's tip.
+    // The FPS counter, the garage's scrolling tips and the win menu's tip.
     [Fact]
     public void TheFpsCounterTipsAndWinTipShowTheirTexts()
     {
@@ -130,7 +130,7 @@ public class EffectsTests : GameTest
         Assert.Equal(Vector3.one, Game.Find("WinTip").transform.localScale);
     }
 
-    // Job 3: arrows, bonus stars, road, Out zone, cameras.
+    // Arrows, bonus stars, road, Out zone, cameras.
     [Fact]
     public void TheSceneryMovesAndTheCamerasFollowTheBoat()
     {

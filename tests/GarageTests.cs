@@ -9,7 +9,7 @@ public class GarageTests : GameTest
         return Find<BoatPainter>("GarageBoat" + boat).boatRenders[0].sharedMaterials[0].colors["_MainColor"];
     }
 
-    // Job: browse boats.
+    // Browse boats.
     [Fact]
     public void NextAndPreviousSlideTheBoatsStopAtTheEndsAndTheGarageOpensOnTheSavedBoat()
     {
@@ -40,7 +40,7 @@ public class GarageTests : GameTest
         Assert.Equal(1, Game.Find("GarageBoat0").transform.localPosition.y);
     }
 
-    // Job: buy a boat.
+    // Buy a boat.
     [Fact]
     public void ALockedBoatIsBoughtWithEnoughCoinsElseTheDialogOpensTheStore()
     {
@@ -72,7 +72,7 @@ public class GarageTests : GameTest
         Assert.Equal("levelselect", Application.loadedLevelName);
     }
 
-    // Job: paint.
+    // Paint.
     [Fact]
     public void ColoursPaintAndSaveLockedOnesCostCoinsAndALockedBoatWarns()
     {
@@ -104,7 +104,7 @@ public class GarageTests : GameTest
         Assert.Equal(Color.blue, Paint(0));
     }
 
-    // Job: the store.
+    // The store.
     [Fact]
     public void TheStoreOpensInPlaceOrAsASceneBillsUnpaidAndGoesBack()
     {
@@ -139,7 +139,7 @@ public class GarageTests : GameTest
         Assert.Equal("Level1", Application.loadedLevelName);
     }
 
-    // Job: the store's special offer.
+    // The store's special offer.
     [Fact]
     public void TheSpecialOfferShowsEveryFifthTimeAndItsPurchaseGrantsAllAndGoes()
     {
@@ -158,7 +158,7 @@ public class GarageTests : GameTest
         Assert.True(ZallalinSDKManager.GetInstance().hasBuyRemoveAds);
     }
 
-    // Job: ads state.
+    // Ads state.
     [Fact]
     public void InterstitialAdsRunFromTheStartLevelOnUntilAdsAreRemoved()
     {

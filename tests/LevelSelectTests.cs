@@ -20,7 +20,7 @@ public class LevelSelectTests : GameTest
         return Find<DotsControl>("Dots").dots.Find(d => d.sprite.name == "lightDotSprite").name;
     }
 
-    // Job 1: the level list.
+    // The level list.
     [Fact]
     public void TheListShowsEachLevelsNumberStarsAndLock()
     {
@@ -48,7 +48,7 @@ public class LevelSelectTests : GameTest
         Assert.Equal(Vector3.one, Find<LevelItem>("LevelItem_3").lockLevel.transform.localScale);
     }
 
-    // Job 2: pages turn on fast drags, the dots follow and the page is remembered.
+    // Pages turn on fast drags, the dots follow and the page is remembered.
     [Fact]
     public void AFastDragTurnsThePageWithinThePagesAndThePageIsRemembered()
     {
@@ -71,7 +71,7 @@ public class LevelSelectTests : GameTest
         Assert.Equal("Dot 1", LitDot());
     }
 
-    // Jobs 2 and 4: back from level 7 through the loading screen, which survives the scene change, fills and goes.
+    // Back from level 7 through the loading screen, which survives the scene change, fills and goes.
     [Fact]
     public void ComingBackFromALevelOpensOnItsPage()
     {
@@ -90,7 +90,7 @@ public class LevelSelectTests : GameTest
         Assert.Null(Game.Find("Loading(Clone)"));
     }
 
-    // Jobs 3 and 4: a locked level does nothing; an unlocked one loads through the loading screen, which get-ready ends.
+    // A locked level does nothing; an unlocked one loads through the loading screen, which get-ready ends.
     [Fact]
     public void TappingALevelPlaysItThroughTheLoadingScreen()
     {
@@ -113,7 +113,7 @@ public class LevelSelectTests : GameTest
         Assert.Equal("gamecover", Application.loadedLevelName);
     }
 
-    // Job 4: a delayed asynchronous load calls its callback once and removes the loading screen.
+    // A delayed asynchronous load calls its callback once and removes the loading screen.
     [Fact]
     public void TheLoadingScreenWaitsLoadsAndCallsBack()
     {
@@ -130,7 +130,7 @@ public class LevelSelectTests : GameTest
         Assert.Equal(1, calls);
     }
 
-    // Job 5: free mode's lock.
+    // Free mode's lock.
     [Fact]
     public void FreeModeIsBoughtOnceWithEnoughCoinsAndThenStarts()
     {
