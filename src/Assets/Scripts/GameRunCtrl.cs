@@ -530,18 +530,18 @@ public class GameRunCtrl : MonoBehaviour {
 	
 	public void LevelSelect() 
 	{
-		Loading.LoadScene("levelselect", LoadingType.Normal, null, 0.5f, true);
+		Loading.LoadScene(SceneNameKey.levelselect, LoadingType.Normal, null, 0.5f, true);
 	}
 	
 	public void OnGarage() 
 	{
 		Debug.Log ("On Garage");
-		Loading.LoadScene("Garage", LoadingType.Normal, null, 0.5f, true);
+		Loading.LoadScene(SceneNameKey.garageScene, LoadingType.Normal, null, 0.5f, true);
 	}
 	
 	public void GoMain() 
 	{
-		Loading.LoadScene("gamecover", LoadingType.Normal, null, 0.5f, true);
+		Loading.LoadScene(SceneNameKey.cover, LoadingType.Normal, null, 0.5f, true);
 	}
 	
 	public void NextLevel(Button nextLevelButton) 

@@ -69,7 +69,7 @@ public class BoatJumSprayWater : MonoBehaviour
             }
         }
         sprayimeLeftTime = sprayTime;
-        Main.GetSingle().PlaySound("waterSpray");
+        Main.GetSingle().PlaySound(AudioKeyName.waterSpray);
 
     }
 

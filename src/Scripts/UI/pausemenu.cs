@@ -85,11 +85,11 @@ public class pausemenu : MonoBehaviour {
 	{
 		if (tipInfo==null)
 		{
-			Dialog.ShowDialog("You'd better buy a new jet ski to try again.",null,null,null,EnableMenuButton);
+			Dialog.ShowDialog(DialogMessage.timeToBuyNewBoat,null,null,null,EnableMenuButton);
 		}
 		else
 		{
-			tipInfo.ShowTip("You'd better buy a new jet ski to try again.");
+			tipInfo.ShowTip(DialogMessage.timeToBuyNewBoat);
 		}
 	}
 

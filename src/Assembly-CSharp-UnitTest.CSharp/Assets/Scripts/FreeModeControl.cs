@@ -111,7 +111,7 @@ public class FreeModeControl : MonoBehaviour {
             }
             else
             {
-                Dialog.ShowDialog("Not enough cash!\nDo you want to buy Some?", OnAddButton);//Show StoreItem
+                Dialog.ShowDialog(DialogMessage.noEnoughCoins, OnAddButton);//Show StoreItem
             }
         }
     }

@@ -164,7 +164,7 @@ public class GarageControl : MonoBehaviour
         }
         else
         {
-            Dialog.ShowDialog("Not enough cash!\nDo you want to buy Some?", OnAddCoin);//Show StoreItem
+            Dialog.ShowDialog(DialogMessage.noEnoughCoins, OnAddCoin);//Show StoreItem
         }
     }
 
@@ -258,13 +258,13 @@ public class GarageControl : MonoBehaviour
                 }
                 else
                 {
-                    Dialog.ShowDialog("Not enough cash!\nDo you want to buy Some?", OnAddCoin);
+                    Dialog.ShowDialog(DialogMessage.noEnoughCoins, OnAddCoin);
                 }
             }
         }
         else
         {
-            Dialog.ShowWarningMessage("Please unlock the jet ski!");
+            Dialog.ShowWarningMessage(DialogMessage.unlockBoatFirstBeforUnlockColor);
             scrollInfo.EndScroll();
             scrollInfo.BeginScorllWithDelay(Dialog.GetDialog().warningMessageDuration);
             ShakeBoatUnlockButtons(null);
@@ -314,7 +314,7 @@ public class GarageControl : MonoBehaviour
                 menuClickSound.Stop();
             }
             menuClickSound.Play();
-            Dialog.ShowWarningMessage("Please unlock the jet ski!");
+            Dialog.ShowWarningMessage(DialogMessage.unlockBoatFirstBeforUnlockColor);
             ShakeBoatUnlockButtons(null);
         }
     }
@@ -353,12 +353,12 @@ public class GarageControl : MonoBehaviour
 
     public void GoBack()
     {
-        Loading.LoadScene("gamecover");
+        Loading.LoadScene(SceneNameKey.cover);
     }
 
     public void OnPlay()
     {
-        Loading.LoadScene("levelselect");
+        Loading.LoadScene(SceneNameKey.levelselect);
     }
 
     public void OnStore()

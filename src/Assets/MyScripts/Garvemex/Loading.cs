@@ -64,11 +64,11 @@ public class Loading : MonoBehaviour {
     #region For outside callings
     static void LoadLevelAdditive()
     {
-        Application.LoadLevelAdditive("Level" + Main.GetSingle().nowlevel.ToString());
+        Application.LoadLevelAdditive(SceneNameKey.LevelHead + Main.GetSingle().nowlevel.ToString());
     }
     public static void LoadLevel()
     {
-        LoadScene("Level" + Main.GetSingle().nowlevel.ToString(), LoadingType.Async, null, 0.5f, true);
+        LoadScene(SceneNameKey.LevelHead + Main.GetSingle().nowlevel.ToString(), LoadingType.Async, null, 0.5f, true);
     }
 
     public static void LoadFreeMode()

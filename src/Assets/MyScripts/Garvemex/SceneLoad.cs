@@ -5,6 +5,6 @@ public class SceneLoad : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		DontDestroyOnLoad(gameObject);
-		Application.LoadLevel("gamecover");
+		Application.LoadLevel(SceneNameKey.cover);
 	}
 }

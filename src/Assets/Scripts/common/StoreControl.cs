@@ -94,7 +94,7 @@ public class StoreControl : MonoBehaviour
 
     public void Hide()
     {
-        if (!string.IsNullOrEmpty(preGameScene) && preGameScene.Contains("Level") && preGameScene != "levelselect")
+        if (!string.IsNullOrEmpty(preGameScene) && preGameScene.Contains(SceneNameKey.LevelHead) && preGameScene != SceneNameKey.levelselect)
         {
             if (stateInCurrentWhenComeFromUILevel)
             {
@@ -115,7 +115,7 @@ public class StoreControl : MonoBehaviour
             {
                 if (string.IsNullOrEmpty(preGameScene))
                 {
-                    preGameScene = "gamecover";
+                    preGameScene = SceneNameKey.cover;
                 }
                 Loading.LoadScene(preGameScene, LoadingType.Normal, null, 0, false);
             }
@@ -140,7 +140,7 @@ public class StoreControl : MonoBehaviour
             }
             else
             {
-                Loading.LoadScene("Store", LoadingType.Normal, null, 0.5f, true);
+                Loading.LoadScene(SceneNameKey.storeScene, LoadingType.Normal, null, 0.5f, true);
             }
         }
         else
@@ -151,7 +151,7 @@ public class StoreControl : MonoBehaviour
             }
             else
             {
-                Loading.LoadScene("Store", LoadingType.Normal, null, 0, false);
+                Loading.LoadScene(SceneNameKey.storeScene, LoadingType.Normal, null, 0, false);
             }
         }
     }

@@ -112,7 +112,7 @@ public class HighScore : MonoBehaviour
     public void LoadLevelSelect(Button evt)
     {
         Main.GetSingle().nowBoatIndex = BoatUnlockPrices.GetInstance().checkLastUnlockCar(Main.GetSingle().nowBoatIndex);
-        Loading.LoadScene("levelselect");
+        Loading.LoadScene(SceneNameKey.levelselect);
 
     }
 
@@ -121,7 +121,7 @@ public class HighScore : MonoBehaviour
     {
         if (!FreeModeControl.HasUnlockFreeMode())
         {
-            Dialog.ShowDialog("You need to unlock the free mode on LEVEL SELECT screen.", LoadLevelSelect);
+            Dialog.ShowDialog(DialogMessage.unlockFreeModeFirst, LoadLevelSelect);
             return;
         }
         if (UITween.GetIsTweening(highScoreTweenName))
@@ -247,8 +247,7 @@ public class HighScore : MonoBehaviour
 
     public void IncreaseNewReocrdCount()
     {
-        PlayerPrefs.SetInt("NewRecordCount", LoadNewReocrdCount() + 1);
-        int nowCount = LoadNewReocrdCount();
+        PlayerPrefs.SetInt(PlayPrefKeys.newRecordCount, LoadNewReocrdCount() + 1);
     }
 
     public static int LoadNewRecordIndex()
@@ -263,7 +262,7 @@ public class HighScore : MonoBehaviour
     }
     public static void SaveNewRecordIndex(int targetIndex)
     {
-        PlayerPrefs.SetInt("NewRecordIndex", targetIndex);
+        PlayerPrefs.SetInt(PlayPrefKeys.newRecordIndex, targetIndex);
     }
 
     /// <summary>
@@ -288,8 +287,7 @@ public class HighScore : MonoBehaviour
 
     public HighScoreRecord LoadBestScore()
     {
-        HighScoreRecord res = HighScoreRecord.Parse(PlayerPrefs.GetString(PlayPrefKeys.BestScore, string.Empty));
-        return res;
+        return HighScoreRecord.Parse(PlayerPrefs.GetString(PlayPrefKeys.BestScore, string.Empty));
     }
 
     public HighScoreRecord CreateCurrentNewRecord(string playerName, int score)
