@@ -38,7 +38,7 @@ public class SplinePathCloneBuilder : MonoBehaviour
         int count = Mathf.FloorToInt(Spline.Length / Gap + 0.0001f) + 1;
         for (int i = 0; i < count; i++)
         {
-            GameObject clone = (GameObject)Instantiate(Source);
+            GameObject clone = Instantiate(Source);
             clone.transform.SetParent(transform, true);
         }
         refreshPosition();

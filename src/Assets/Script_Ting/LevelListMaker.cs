@@ -44,7 +44,7 @@ public class LevelListMaker : MonoBehaviour {
         for (int kk = 0; kk < 1000000; kk++)
         {
 
-            GameObject levelItem = GameObject.Instantiate(copyLevel) as GameObject;
+            GameObject levelItem = GameObject.Instantiate(copyLevel);
             levelItem.name = copyLevel.name + "_" + level;
             levelItem.transform.SetParent(copyLevel.transform.parent);
             levelItem.transform.localScale = copyLevel.transform.localScale;
@@ -55,7 +55,7 @@ public class LevelListMaker : MonoBehaviour {
             {
                 if(kk/ (tileX* tileY)==pageLevel)
                 {
-                    GameObject pageBgCopy = GameObject.Instantiate(pagebg) as GameObject;
+                    GameObject pageBgCopy = GameObject.Instantiate(pagebg);
                     pageBgCopy.transform.parent = pagebg.transform.parent;
                     pageBgCopy.transform.localScale = pagebg.transform.localScale;
                     pageBgCopy.name = pagebg.name + "_" + pageLevel ;

@@ -43,7 +43,6 @@ public class Tutorial : MonoBehaviour {
 
 
     void Start () {
-        currentTargetTutoriaLevelIndex = -1;
         currentTargetTutoriaLevelIndex = GetTargetTutorilLevelIndex(Main.GetSingle().nowlevel);
         
         if (currentTargetTutoriaLevelIndex == -1)

@@ -127,7 +127,7 @@ public class ZallalinSDKManager : SDKComponent
     }
     public void LoadData()
     {
-        hasBuyRemoveAds = PlayerPrefs.GetInt("HasBuyRemoveAds", hasBuyRemoveAds ? 1 : 0) > 0 ? true : false;
+        hasBuyRemoveAds = PlayerPrefs.GetInt("HasBuyRemoveAds", hasBuyRemoveAds ? 1 : 0) > 0;
         currentLastLevel = PlayerPrefs.GetInt("CurrentLastLevel", currentLastLevel);
 
         // 读取数据时，根据Has IAD Removal 开关打开或者关闭插屏广告。

@@ -5,10 +5,10 @@ public class AirscrewControl : MonoBehaviour {
     public DW_BoatController boatControl;
     public float airscrewSpeed;
     public float targetAirscrewSpeed;
-    public float moveTowardSpeed = 50 * 1;
+    public float moveTowardSpeed = 50;
     public Transform root;
     public Vector3 direction;
-    public float normalSpeed2 = 50 * 1;
+    public float normalSpeed2 = 50;
     public bool inFirstGetReader = true;
 
     // Use this for initialization

@@ -95,7 +95,6 @@ public class GarageControl : MonoBehaviour
         {
             boatList[i].Init();
         }
-        currentBoatIndex = -1;
         currentBoatIndex = MainInstance.nowBoatIndex;
         boatList[currentBoatIndex].XLocalPosition = 0;
         boatList[currentBoatIndex].YLocalPosition = 0;
@@ -248,8 +247,7 @@ public class GarageControl : MonoBehaviour
     {
         if (boatUnlockPrices.boatUnlockFlag[currentBoatIndex])
         {
-            int colorIndex = -1;
-            colorIndex = boatColorUnlock.IndexOf(evt);
+            int colorIndex = boatColorUnlock.IndexOf(evt);
             if (colorIndex != -1)
             {
                 if (Main.GetSingle().EnoughtCoin(boatList[currentBoatIndex].boatPainter.boatColorsUnlockCost[colorIndex]))
@@ -274,8 +272,7 @@ public class GarageControl : MonoBehaviour
     }
     public void UnlockCurrentBoatColor(Button evt)
     {
-        int colorIndex = -1;
-        colorIndex = boatColorUnlock.IndexOf(evt);
+        int colorIndex = boatColorUnlock.IndexOf(evt);
         if (colorIndex != -1)
         {
             if (Main.GetSingle().PayCoins(boatList[currentBoatIndex].boatPainter.boatColorsUnlockCost[colorIndex]))
@@ -295,8 +292,7 @@ public class GarageControl : MonoBehaviour
 
         if (boatUnlockPrices.boatUnlockFlag[currentBoatIndex])
         {
-            int colorIndex = -1;
-            colorIndex = colorSelectIndexButton.IndexOf(evt);
+            int colorIndex = colorSelectIndexButton.IndexOf(evt);
             if (colorIndex != -1)
             {
                 ToggleColor(currentBoatIndex, colorIndex, true);

@@ -93,8 +93,6 @@ public class PanCtrl : MonoBehaviour {
             cPoint = cPoint - panCenter;
 
             int sign = 0;
-            float cAngle = Mathf.Atan(cPoint.y / cPoint.x);
-            float sAngle = Mathf.Atan(sPoint.y / sPoint.x);
 
             if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0)
             {

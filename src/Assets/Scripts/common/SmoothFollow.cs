@@ -177,7 +177,7 @@ public class SmoothFollow : MonoBehaviour
     }
     else
     {
-      AnchorPoint = this.transform.FindChild("AnchorPoint").transform;
+      AnchorPoint = this.transform.FindChild("AnchorPoint");
     }
 
     var wantedRotationAngle = target.eulerAngles.y + angleOffset;

@@ -240,8 +240,7 @@ public class HighScore : MonoBehaviour
     public int LoadNewReocrdCount()
     {
 
-        int newRecordCount = PlayerPrefs.GetInt("NewRecordCount", 0);
-        return newRecordCount;
+        return PlayerPrefs.GetInt(PlayPrefKeys.newRecordCount, 0);
 
     }
 
@@ -252,8 +251,7 @@ public class HighScore : MonoBehaviour
 
     public static int LoadNewRecordIndex()
     {
-        int newRecordIndex = PlayerPrefs.GetInt("NewRecordIndex", -1);
-        return newRecordIndex;
+        return PlayerPrefs.GetInt(PlayPrefKeys.newRecordIndex, -1);
     }
     [ContextMenu("SaveNewRecordIndex")]
     public void SaveNewRecordIndex()
@@ -347,7 +345,6 @@ public class HighScore : MonoBehaviour
 
         if (highScoreList == null)
         {
-            highScoreList = null;
             return -1;
         }
 

@@ -14,8 +14,7 @@ public class HighScoreRecord
 
     public override string ToString()
     {
-        string returnValue = playerName + '|' + score;
-        return returnValue;
+        return playerName + '|' + score;
     }
 
 

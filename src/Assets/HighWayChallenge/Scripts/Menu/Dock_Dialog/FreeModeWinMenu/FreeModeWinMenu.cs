@@ -56,9 +56,7 @@ public class FreeModeWinMenu : pausemenu
         gameObject.SetActive(true);
         winHighScore.Show(HighScore.LoadNewRecordIndex());
 
-        newRecordIndex = -1;
-
-        newRecordIndex = winHighScore.NewModeHighScoreIndex((int)gameRunCtrl.circleTotalScore);
+        newRecordIndex = winHighScore.NewModeHighScoreIndex(gameRunCtrl.circleTotalScore);
         if (newRecordIndex != -1)
         {
             submitRewRecord.gameObject.SetActive(true);
