@@ -29,11 +29,11 @@ public class BuoyGroupControl : MonoBehaviour {
         ToggleCubeRender(false);
     }
 
-    public void ToggleCubeRender(bool flag) 
+    public void ToggleCubeRender(bool enable) 
     {
         for (int i = 0; i < cubeRendes.Length; i++)
         {
-            cubeRendes[i].enabled = flag;
+            cubeRendes[i].enabled = enable;
         }
     
     }

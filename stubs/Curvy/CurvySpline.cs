@@ -156,18 +156,18 @@ public class CurvySpline : MonoBehaviour
         distance = Mathf.Max(distance, 0);
         for (int i = 0; i + 1 < points.Count; i++)
         {
-            float segment = Vector3.Distance(points[i], points[i + 1]);
-            if (segment <= 0)
+            float segmentLength = Vector3.Distance(points[i], points[i + 1]);
+            if (segmentLength <= 0)
             {
                 continue;
             }
-            if (distance <= start + segment)
+            if (distance <= start + segmentLength)
             {
                 distance -= start;
                 return i;
             }
             last = i;
-            start += segment;
+            start += segmentLength;
         }
         if (last >= 0)
         {

@@ -21,7 +21,7 @@ public class LevelListMaker : MonoBehaviour {
         if(autoMaker)
         MakeList(makeNumber);
     }
-    List <GameObject> list= new List<GameObject>();
+    List <GameObject> levelItems= new List<GameObject>();
 
     public int GetPageCountPer()
     {
@@ -36,7 +36,7 @@ public class LevelListMaker : MonoBehaviour {
 	public List<GameObject> MakeList(int number){
         Main.GetSingle().totalLevel = number;
 
-        list.Clear();
+        levelItems.Clear();
         int level=0;
         int pageLevel = 0;
 
@@ -49,7 +49,7 @@ public class LevelListMaker : MonoBehaviour {
             levelItem.transform.SetParent(copyLevel.transform.parent);
             levelItem.transform.localScale = copyLevel.transform.localScale;
             
-            list.Add(levelItem);
+            levelItems.Add(levelItem);
 
             if(pagebg)
             {
@@ -81,19 +81,19 @@ public class LevelListMaker : MonoBehaviour {
 
                 Destroy(copyLevel);
                 Destroy(pagebg);
-                return list;
+                return levelItems;
             }
         }
 
         // 说明循环出了问题
-        return list;
+        return levelItems;
 	}
 
     void FreashPosition()
     {
 
         int levelIndex = 0;
-        for (int kk = 0; kk < 1000000; kk++)
+        for (int page = 0; page < 1000000; page++)
         {
             for (int j = 0; j < tileY; j++)
             {
@@ -102,15 +102,15 @@ public class LevelListMaker : MonoBehaviour {
 
                     if (useYDir)
                     {
-                        list[levelIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(tileXDistance * i, pageDistance * kk + tileYDistance * j) + positionOffset;
+                        levelItems[levelIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(tileXDistance * i, pageDistance * page + tileYDistance * j) + positionOffset;
                     }
                     else
                     {
-                        list[levelIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(pageDistance * kk + tileXDistance * i, tileYDistance * j) + positionOffset;
+                        levelItems[levelIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(pageDistance * page + tileXDistance * i, tileYDistance * j) + positionOffset;
                     }
                     
                     levelIndex++;
-                    if (levelIndex >= list.Count)
+                    if (levelIndex >= levelItems.Count)
                     {
                         return;
                     }
@@ -122,7 +122,7 @@ public class LevelListMaker : MonoBehaviour {
 
     void Update()
     {
-        if (list.Count == 0) return;
+        if (levelItems.Count == 0) return;
         if (freashPosition)
         {
             FreashPosition();

@@ -20,11 +20,11 @@ public class RemoveAdUImenuAdjustMent : MonoBehaviour
         ToggleItems(false);
     }
 
-    void ToggleItems(bool flag)
+    void ToggleItems(bool active)
     {
         for (int i = 0; i < removeAdsItems.Length; i++)
         {
-            removeAdsItems[i].SetActive(flag);
+            removeAdsItems[i].SetActive(active);
         }
     }
 }

@@ -188,29 +188,29 @@ public class ZallalinSDKManager : SDKComponent
         SaveData();
     }
 
-    public string GetMessage(string[] array)
+    public string GetMessage(string[] messageParts)
     {
         string message = string.Empty;
-        if (array.Length < 1)
+        if (messageParts.Length < 1)
         {
 
         }
-        else if (array.Length == 1)
+        else if (messageParts.Length == 1)
         {
-            message = array[0];
+            message = messageParts[0];
         }
         else
         {
-            if (array.Length > 1)
+            if (messageParts.Length > 1)
             {
-                message += array[0];
-                for (int i = 1; i < array.Length; i++)
+                message += messageParts[0];
+                for (int i = 1; i < messageParts.Length; i++)
                 {
                     if (messageInMutiLines)
                     {
                         message += "\n";
                     }
-                    message += array[i];
+                    message += messageParts[i];
                 }
 
             }

@@ -6,13 +6,11 @@ public class AnchorPositionToParent : MonoBehaviour {
     public void AnchorLocalPositionToZero()
     {
         if (transform.parent == null) return;
-        Vector3 targetPosition=Vector3.zero;
-
-        targetPosition = transform.parent.position - transform.position;
+        Vector3 offset = transform.parent.position - transform.position;
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            transform.GetChild(i).position -= targetPosition;
+            transform.GetChild(i).position -= offset;
         }
         transform.position = transform.parent.position;
         transform.localPosition = Vector3.zero;

@@ -817,10 +817,10 @@ public class GameRunCtrl : MonoBehaviour {
 	{
 		FreeCircleCountState();
 		
-		int tempIndex = GetCircleGrade(GetCirclesCrossCount());
+		int litStarCount = GetCircleGrade(GetCirclesCrossCount());
 		for (int i = 0; i < circleStars.Length; i++)
 		{
-			if (i < tempIndex)
+			if (i < litStarCount)
 			{
 				circleStars[i].sprite = circleStarLightSprite;
 			}

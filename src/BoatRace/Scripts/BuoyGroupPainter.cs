@@ -52,22 +52,22 @@ public class BuoyGroupPainter : MonoBehaviour {
 	public void GetSnapPoints(){
 		if(CheckMakersAndGroup()){
 			snapRotationDirection = preBuoyGroupPainter.snapRotationDirection;
-			float f1 = 0;
-			float tempf = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preBuoyGroupPainter.BuoyGroup.startCubeTransform.position);
-			float tempf2 = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preBuoyGroupPainter.BuoyGroup.endCubeTransform.position);
-			if(tempf < tempf2)
+			float preTargetDistance = 0;
+			float startDistance = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preBuoyGroupPainter.BuoyGroup.startCubeTransform.position);
+			float endDistance = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preBuoyGroupPainter.BuoyGroup.endCubeTransform.position);
+			if(startDistance < endDistance)
 			{
 				preTargetTransform = preBuoyGroupPainter.BuoyGroup.startCubeTransform;
-				f1 = tempf;
+				preTargetDistance = startDistance;
 			}else
 			{
 				preTargetTransform = preBuoyGroupPainter.BuoyGroup.endCubeTransform;
-				f1 = tempf2;
+				preTargetDistance = endDistance;
 			}
 
-			tempf = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preTargetTransform.position);
-			tempf2 = Vector3.Distance (currentBuoyGroup.endCubeTransform.position, preTargetTransform.position);
-			if((f1 <= tempf && f1 <= tempf2) || tempf <= tempf2){
+			startDistance = Vector3.Distance (currentBuoyGroup.startCubeTransform.position, preTargetTransform.position);
+			endDistance = Vector3.Distance (currentBuoyGroup.endCubeTransform.position, preTargetTransform.position);
+			if((preTargetDistance <= startDistance && preTargetDistance <= endDistance) || startDistance <= endDistance){
 				currentTargetTransform = currentBuoyGroup.startCubeTransform;
 				if(preTargetTransform == preBuoyGroupPainter.BuoyGroup.startCubeTransform){
 					snapRotationDirection *= -1;

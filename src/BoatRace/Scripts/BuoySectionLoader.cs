@@ -67,11 +67,11 @@ public class BuoySectionLoader : MonoBehaviour
     public List<Vector2> probabilityVactor = new List<Vector2>();
     public BuoySectionType RandomType()
     {
-        float ran = UnityEngine.Random.Range(0.0f, 1.0f);
+        float randomValue = UnityEngine.Random.Range(0.0f, 1.0f);
         int targetIndex = 0;
         for (int i = 0; i < probabilityVactor.Count; i++)
         {
-            if (ran >= probabilityVactor[i].x && ran <= probabilityVactor[i].y)
+            if (randomValue >= probabilityVactor[i].x && randomValue <= probabilityVactor[i].y)
             {
                 targetIndex = i;
             }

@@ -16,13 +16,13 @@ public class AnimatorIKControl : MonoBehaviour {
     public IKConfigure[] ikControls;
 	// Use this for initialization
 	void Start () {
-        Renderer tran;
+        Renderer ikRenderer;
         for (int i = 0; i < ikControls.Length;i++ )
         {
-            tran = ikControls[i].targetTransform != null ? ikControls[i].targetTransform.GetComponent<Renderer>() : null;
-            if(tran!=null)
+            ikRenderer = ikControls[i].targetTransform != null ? ikControls[i].targetTransform.GetComponent<Renderer>() : null;
+            if(ikRenderer!=null)
             {
-                tran.enabled = false;
+                ikRenderer.enabled = false;
             }
         }
 
@@ -35,13 +35,13 @@ public class AnimatorIKControl : MonoBehaviour {
         {
             for (int i = 0; i < ikControls.Length; i++ )
             {
-                OnAnimatorIK(ikControls[i]);
+                ApplyIK(ikControls[i]);
             }
             
         }
     }
 
-    public void OnAnimatorIK(IKConfigure configure)
+    public void ApplyIK(IKConfigure configure)
     {
         if(configure.ikActive && configure.targetTransform!=null)
         {

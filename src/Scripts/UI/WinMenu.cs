@@ -78,7 +78,7 @@ public class WinMenu : MonoBehaviour {
 			if (oldGrade<1)
 			{
 				timeline+=starIntervalDelay;
-				DOVirtual.DelayedCall(timeline,SS1);
+				DOVirtual.DelayedCall(timeline,ShowStar1);
 			}
 			else
 			{
@@ -90,7 +90,7 @@ public class WinMenu : MonoBehaviour {
 			if (oldGrade<2)
 			{
 				timeline+=starIntervalDelay;
-				DOVirtual.DelayedCall(timeline,SS2);
+				DOVirtual.DelayedCall(timeline,ShowStar2);
 			}
 			else
 			{
@@ -102,7 +102,7 @@ public class WinMenu : MonoBehaviour {
 			if (oldGrade<3)
 			{
 				timeline+=starIntervalDelay;
-				DOVirtual.DelayedCall(timeline,SS3);
+				DOVirtual.DelayedCall(timeline,ShowStar3);
 			}
 			else
 			{
@@ -236,25 +236,25 @@ public class WinMenu : MonoBehaviour {
 		ToggleMenuButton(true);
 	}
 	
-	public void ToggleMenuButton(bool flag)
+	public void ToggleMenuButton(bool enable)
 	{
 		for (int i=0;i<levelButtons.Count;i++)
 		{
-			levelButtons[i].enabled=flag;
+			levelButtons[i].enabled=enable;
 		}
 	}
 
-	void SS1()
+	void ShowStar1()
 	{
 		PlayStarEffect(0);
 		UITween.ShowTween("Star1");
 	}
-	void SS2()
+	void ShowStar2()
 	{
 		PlayStarEffect(1,1.2f);
 		UITween.ShowTween("Star2");
 	}
-	void SS3()
+	void ShowStar3()
 	{
 		PlayStarEffect(2,1.4f);
 		UITween.ShowTween("Star3");

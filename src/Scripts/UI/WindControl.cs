@@ -78,11 +78,11 @@ public class WindControl : MonoBehaviour {
 		}
  	}
 
-	public void ToggleTrailRenderEnable(bool flag)
+	public void ToggleTrailRenderEnable(bool enable)
 	{
 		for (int i=0;i<trailRenders.Count;i++)
 		{
-			trailRenders[i].enabled=flag;
+			trailRenders[i].enabled=enable;
 		}
 	}
 

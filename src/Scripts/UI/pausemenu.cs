@@ -116,11 +116,11 @@ public class pausemenu : MonoBehaviour {
 		ToggleMenuButton(true);
 	}
 	
-	public void ToggleMenuButton(bool flag)
+	public void ToggleMenuButton(bool enable)
 	{
 		for (int i=0;i<levelButtons.Count;i++)
 		{
-			levelButtons[i].enabled=flag;
+			levelButtons[i].enabled=enable;
 		}
 	}
 }

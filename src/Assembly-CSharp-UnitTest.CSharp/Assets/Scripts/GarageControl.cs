@@ -237,10 +237,10 @@ public class GarageControl : MonoBehaviour
 
     }
 
-    void TogglePlayButton(bool flag)
+    void TogglePlayButton(bool enable)
     {
-        playButton.enabled = flag;
-        playButtonImage.color = flag ? removeAdsButtonEnableColor : removeAdsButtonDisableColor;
+        playButton.enabled = enable;
+        playButtonImage.color = enable ? removeAdsButtonEnableColor : removeAdsButtonDisableColor;
     }
     #region Button_Events
     public void OnColorlockClick(Button evt)

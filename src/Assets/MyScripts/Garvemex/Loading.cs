@@ -263,27 +263,27 @@ public class Loading : MonoBehaviour {
 	void FreshPosition(float percentValue)
 	{
 		float totalLength = 0;
-		float clength = 0;
+		float remainingLength = 0;
 		for(int i = 0; i < maskerLocalPositionLimit.Length; i++)
 		{
 			totalLength += maskerLocalPositionLimit[i].y - maskerLocalPositionLimit[i].x;
 		}
 
-		clength = totalLength * percentValue;
+		remainingLength = totalLength * percentValue;
 
 		for(int i = 0; i < maskerLocalPositionLimit.Length; i++)
 		{
-			if(clength > maskerLocalPositionLimit[i].y - maskerLocalPositionLimit[i].x)
+			if(remainingLength > maskerLocalPositionLimit[i].y - maskerLocalPositionLimit[i].x)
 			{
 				tempLocalPosition = maskers[i].localPosition;
 				tempLocalPosition.x = maskerLocalPositionLimit[i].y;
 				maskers[i].localPosition = tempLocalPosition;
-				clength -= maskerLocalPositionLimit[i].y - maskerLocalPositionLimit[i].x;
+				remainingLength -= maskerLocalPositionLimit[i].y - maskerLocalPositionLimit[i].x;
 			}
 			else
 			{
 				tempLocalPosition = maskers[i].localPosition;
-				tempLocalPosition.x = maskerLocalPositionLimit[i].x + clength;
+				tempLocalPosition.x = maskerLocalPositionLimit[i].x + remainingLength;
 				maskers[i].localPosition = tempLocalPosition;
 
 				break;

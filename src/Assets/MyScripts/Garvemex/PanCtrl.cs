@@ -7,8 +7,8 @@ public class PanCtrl : MonoBehaviour {
 	private float nowAngle = 0;
 	
 	private Vector2 panCenter;
-	private Vector2 cPoint;
-	private Vector2 sPoint;
+	private Vector2 currentPoint;
+	private Vector2 lastPoint;
 
 	public Camera UIcamera;
 	private bool isTouch = false;
@@ -27,11 +27,11 @@ public class PanCtrl : MonoBehaviour {
 	public float realMaxAngle = 90;
 	public float backSpeed = 50;
 
-	int fint = -1;
+	int touchIndex = -1;
 
 	void Start () {
-		Vector3 a = UIcamera.WorldToScreenPoint( panRectTransform.position);
-		panCenter.Set(a.x, a.y);
+		Vector3 centerScreenPoint = UIcamera.WorldToScreenPoint( panRectTransform.position);
+		panCenter.Set(centerScreenPoint.x, centerScreenPoint.y);
 		Debug.Log(panCenter);
         sprite.color = new Color(1, 1, 1, 0.6f);
 	}
@@ -58,10 +58,10 @@ public class PanCtrl : MonoBehaviour {
                     sprite.color = new Color(1, 1, 1, 1);
                     fId = tempTouch.fingerId;
                     nowTouch = tempTouch;
-                    fint = i;
-                    cPoint.Set(nowTouch.position.x, nowTouch.position.y);
-                    cPoint = cPoint - panCenter;
-                    sPoint = cPoint;
+                    touchIndex = i;
+                    currentPoint.Set(nowTouch.position.x, nowTouch.position.y);
+                    currentPoint = currentPoint - panCenter;
+                    lastPoint = currentPoint;
                     break;
                 }
             }
@@ -86,15 +86,15 @@ public class PanCtrl : MonoBehaviour {
             {
                 if (touch.fingerId == fId)
                 {
-                    cPoint = touch.position;
+                    currentPoint = touch.position;
                 }
             }
 
-            cPoint = cPoint - panCenter;
+            currentPoint = currentPoint - panCenter;
 
             int sign = 0;
 
-            if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0)
+            if (lastPoint.x * currentPoint.y - lastPoint.y * currentPoint.x > 0)
             {
                 sign = 1;
             }
@@ -103,13 +103,13 @@ public class PanCtrl : MonoBehaviour {
                 sign = -1;
             }
 
-            nowAngle = sign * Vector2.Angle(cPoint, sPoint);
+            nowAngle = sign * Vector2.Angle(currentPoint, lastPoint);
 
 
             angle += nowAngle;
             nowAngle = 0;
 
-            sPoint = cPoint;
+            lastPoint = currentPoint;
 
 
 

@@ -32,7 +32,7 @@ public class SelectType1 : PageSelect , IPointerDownHandler, IPointerUpHandler,I
     {
         screenWidthScale = 1280f /Screen.width ;
     }
-    Vector2 vec = Vector2.zero;
+    Vector2 lastDragDelta = Vector2.zero;
     public void OnPointerUp (PointerEventData eventData )
     {
 
@@ -56,24 +56,24 @@ public class SelectType1 : PageSelect , IPointerDownHandler, IPointerUpHandler,I
          }
         if (moveX)
         {
-            if (vec.x > movePageByDragSpeed)
+            if (lastDragDelta.x > movePageByDragSpeed)
             {
                 nowPage -= 1;
 
             }
-            if (vec.x < -movePageByDragSpeed)
+            if (lastDragDelta.x < -movePageByDragSpeed)
             {
                 nowPage += 1;
 
             }
         }
 		if (moveY) {
-            Debug.Log("vec.y : " + vec.y + " Speed :" + movePageByDragSpeed);
-            if (vec.y > movePageByDragSpeed)
+            Debug.Log("lastDragDelta.y : " + lastDragDelta.y + " Speed :" + movePageByDragSpeed);
+            if (lastDragDelta.y > movePageByDragSpeed)
             {
                         nowPage -=1;
             }
-            if (vec.y< -movePageByDragSpeed)
+            if (lastDragDelta.y< -movePageByDragSpeed)
             {
                         nowPage +=1;
             }
@@ -166,7 +166,7 @@ public class SelectType1 : PageSelect , IPointerDownHandler, IPointerUpHandler,I
         }
 
         draging = eventData.dragging;
-        vec = eventData.delta;
+        lastDragDelta = eventData.delta;
 	}
 	
 	// Update is called once per frame

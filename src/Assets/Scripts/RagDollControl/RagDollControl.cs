@@ -44,10 +44,10 @@ public class RagDollControl : MonoBehaviour {
 		ToggleDollCollider(false);
 	}
 
-	public void ToggleDollCollider(bool flag){
+	public void ToggleDollCollider(bool enable){
 		for (int i = 0; i < dollColliders.Count; i++)
 		{
-			dollColliders[i].enabled=flag;
+			dollColliders[i].enabled=enable;
 		}
 	}
 }

@@ -37,10 +37,10 @@ public class SpecialOffer : MonoBehaviour
 
 	[ContextMenu("ShowSpecialOffer")]
 	public void ShowSpecialOffer(){
-		specialOfferStoreItem=((GameObject)(GameObject.Instantiate(specialOfferStoreItemPrefab))).GetComponent<StoreItem>();
-		RectTransform thisRectTrans=specialOfferStoreItem.gameObject.GetComponent<RectTransform>();
+		specialOfferStoreItem=GameObject.Instantiate(specialOfferStoreItemPrefab).GetComponent<StoreItem>();
+		RectTransform itemRectTrans=specialOfferStoreItem.gameObject.GetComponent<RectTransform>();
 		RectTransform parentRectTrans=gameObject.GetComponent<RectTransform>();
-		CopyRectTransformValues(ref thisRectTrans,ref parentRectTrans);
+		CopyRectTransformValues(ref itemRectTrans,ref parentRectTrans);
 		HideLoaderFrame();
 	}
 

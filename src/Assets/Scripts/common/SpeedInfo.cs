@@ -60,7 +60,7 @@ public class SpeedInfo : MonoBehaviour {
 		targetFillAmount = GetCloseFloat(percent,percentDarkUnit);
 	}
 
-	public float GetCloseFloat(float temp, float unit){
-		return (int)(temp * unit) / unit;
+	public float GetCloseFloat(float value, float unit){
+		return (int)(value * unit) / unit;
 	}
 }

@@ -23,11 +23,11 @@ public class TimeIncrease : MonoBehaviour {
 	}
 	
 	public void Show(float increaseValue=0){
-		SetReduceValueText((int)increaseValue);
+		SetIncreaseValueText((int)increaseValue);
 		UITween.ShowTween("TimeIncrease");
 	}
 
-	public void SetReduceValueText(int targetValue){
+	public void SetIncreaseValueText(int targetValue){
         textItem.text = textHead+targetValue.ToString()+textTrail;
         GameRunCtrl.GetSingle().gameTime += targetValue;
 	}

@@ -61,12 +61,12 @@ public static class ExtensionMethod
         return targetVector;
     }
 
-    public static string GetTimeTypeString(float secondValue, int numLength = 2, string splitStr = ":", int darkLeng = 0, bool longType = false)
+    public static string GetTimeTypeString(float secondValue, int numLength = 2, string splitStr = ":", int decimalPlaces = 0, bool longType = false)
     {
         string returnValue = string.Empty;
-        if (darkLeng > 0)
+        if (decimalPlaces > 0)
         {
-            secondValue = (float)System.Math.Round(secondValue, darkLeng, System.MidpointRounding.AwayFromZero);
+            secondValue = (float)System.Math.Round(secondValue, decimalPlaces, System.MidpointRounding.AwayFromZero);
         }
         int totalSec = Mathf.FloorToInt(secondValue);
         int h = (totalSec / 3600);
@@ -82,9 +82,9 @@ public static class ExtensionMethod
             returnValue += (h * 60 + m).ToString(strFormat) + splitStr + s.ToString(strFormat);
         }
 
-        if (darkLeng > 0)
+        if (decimalPlaces > 0)
         {
-            returnValue += (secondValue - totalSec).ToString("F" + darkLeng).Substring(1);
+            returnValue += (secondValue - totalSec).ToString("F" + decimalPlaces).Substring(1);
         }
         return returnValue;
     }
@@ -100,15 +100,15 @@ public static class ExtensionMethod
         return returnValue;
     }
 
-    public static void DestroyObject(Object targetGameObject)
+    public static void DestroyObject(Object targetObject)
     {
         if (Application.isPlaying)
         {
-            GameObject.Destroy(targetGameObject);
+            GameObject.Destroy(targetObject);
         }
         else
         {
-            GameObject.DestroyImmediate(targetGameObject);
+            GameObject.DestroyImmediate(targetObject);
         }
     }
 

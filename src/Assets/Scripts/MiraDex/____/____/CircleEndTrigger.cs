@@ -94,7 +94,7 @@ public class CircleEndTrigger : MonoBehaviour {
         }
     }
 
-    public void ToggleTriggerCamera(bool flag)
+    public void ToggleTriggerCamera(bool enable)
     {
         CameraTurnControl.GetInstance().FlashBlackMask();
     }

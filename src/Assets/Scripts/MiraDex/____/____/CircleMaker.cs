@@ -58,22 +58,22 @@ public class CircleMaker : MonoBehaviour {
     }
     public void SwitchToCircleSceneObject(bool showProgress) {
         circleControlInstance.Clear();
-        for (int i6 = 0; i6 < circleList.Count; i6++)
+        for (int i = 0; i < circleList.Count; i++)
         {
-            if (circleList[i6].islandPrefab != null)
+            if (circleList[i].islandPrefab != null)
             {
                 Transform circleInstance = null;
                 if (circleInstance == null)
                 {
                     circleInstance = ((GameObject)Instantiate(
-                           circleList[i6].islandPrefab))
+                           circleList[i].islandPrefab))
                            .transform;
                 }
                 this.circleControlInstance.Add(circleInstance.GetComponent<CircleControl>());
-                circleInstance.name = ((circleInstance.name.Substring(circleInstance.name.IndexOf("Circle"))) + (i6 + 1).ToString());
+                circleInstance.name = ((circleInstance.name.Substring(circleInstance.name.IndexOf("Circle"))) + (i + 1).ToString());
 
                 circleInstance.parent = this.transform;
-                circleList[i6].LoadInfo(ref circleInstance);
+                circleList[i].LoadInfo(ref circleInstance);
             }
         }
 

@@ -169,7 +169,7 @@ public class Dialog : PropertyAccessor
     event System.Action<Button> OnClosed;
     event System.Action<Button> OnOk;
 
-    public void PlaySound(string str)
+    public void PlaySound(string message)
     {
         if (isWarningDialog)
         {
